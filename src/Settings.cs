@@ -1,0 +1,101 @@
+using Newtonsoft.Json.Linq;
+using System;
+using System.Drawing;
+using System.IO;
+using Retailer.Helpers;
+using Newtonsoft.Json;
+using System.Xml.Serialization;
+using System.Timers;
+
+namespace Retailer
+{
+    [Serializable()]
+    public class Settings
+    {
+        internal static string appDirectory = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\solreMex";
+        public static Settings CurrentSettings = new Settings();
+
+        public bool isConfigured { get; set; }
+        public string username { get; set; }
+        public string password { get; set; }
+        public bool UseReceiptPrinter { get; set; }
+        public string ReceiptPrinter { get; set; }
+        public string ConnectionStatus { get; set; }
+        public Color ConnectionColor { get; set; }
+        public string idToken { get; set; }
+        public string path { get; set; }
+        public DateTime lastRefreshTime { get; set; }
+        public string pdfPath { get; set; }
+        public bool FutureNetStatus { get; set; }
+        public bool LearningMode { get; set; }
+        public bool UseFixedPrinterIP { get; set; }
+        public string FixedPrinterIP { get; set; }
+        public string FixedPrinterIPPort { get; set; }
+
+        public bool SwiftPOSStatus { get; set; }
+        public string SwiftPOSPartnerName { get; set; }
+        public bool AutoMute { get; set; }
+
+        public string PrinterName { get; set; }
+
+        public int NoActionTime { get; set; }
+
+        public Settings()
+        {
+
+        }
+
+        public static void LoadSettings()
+        {
+            //Create the common application data folder that contains settings and configs
+            if (!Directory.Exists(appDirectory))
+            {
+                Directory.CreateDirectory(appDirectory);
+            }
+            //Search for config.xml with username and password
+            if (File.Exists(appDirectory + "\\config.xml"))
+            {
+                CurrentSettings = ReadFromXmlFile<Settings>(appDirectory + "\\config.xml");
+            }
+            else
+            {
+                CurrentSettings = new Settings();
+            }
+
+        }
+        public static void SaveSettings()
+        {
+            WriteToXmlFile(appDirectory + "\\config.xml", CurrentSettings, false);
+        }
+        private static void WriteToXmlFile<T>(string filePath, T objectToWrite, bool append = false) where T : new()
+        {
+            TextWriter writer = null;
+            try
+            {
+                var serializer = new XmlSerializer(typeof(T));
+                writer = new StreamWriter(filePath, append);
+                serializer.Serialize(writer, objectToWrite);
+            }
+            finally
+            {
+                if (writer != null)
+                    writer.Close();
+            }
+        }
+        private static T ReadFromXmlFile<T>(string filePath) where T : new()
+        {
+            TextReader reader = null;
+            try
+            {
+                var serializer = new XmlSerializer(typeof(T));
+                reader = new StreamReader(filePath);
+                return (T)serializer.Deserialize(reader);
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+            }
+        }
+    }
+}
