@@ -64,6 +64,8 @@ namespace Retailer
             {
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
+                Application.ThreadException += Application_ThreadException;
+                AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
 
                 //Wait 500ms for network connectivity
                 Thread.Sleep(500);
@@ -388,6 +390,7 @@ namespace Retailer
                 ListenerThread.Start();
                 ConnectionInfo.UpdateConnectionInfo();
                 trayIcon.ShowBalloonTip(1000, "Connected", trayIcon.Text, ToolTipIcon.Info);
+                new ListenerStatusMsg(ConnectionInfo.Address.ToString(), ConnectionInfo.Port.ToString()).Show();
 
             }
             else

@@ -3,6 +3,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using Retailer.Helpers;
+using Retailer.Models;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 using System.Timers;
@@ -39,6 +40,8 @@ namespace Retailer
         public string PrinterName { get; set; }
 
         public int NoActionTime { get; set; }
+
+        public POSType POSType { get; set; }
 
         public Settings()
         {

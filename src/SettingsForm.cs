@@ -283,7 +283,7 @@ namespace Retailer
                     this.ConnectionLbl.Text = "Connected";
                     ConnectionLbl.ForeColor = Color.DarkOliveGreen;
                     break;
-                case "Disconnected":
+                case "Disconnect":
                     this.ConnectionLbl.Text = "Disconnect";
                     ConnectionLbl.ForeColor = Color.IndianRed;
                     break;

@@ -1,0 +1,37 @@
+using Retailer.Helpers;
+using Retailer.Models;
+using System;
+using System.IO;
+
+namespace Retailer.Tests
+{
+    /// <summary>
+    /// Points the program's settings at a folder of the test run and parses receipts through
+    /// ReceiptParser as the program does.
+    /// </summary>
+    static class TestSettings
+    {
+        static TestSettings()
+        {
+            Settings.appDirectory = Path.Combine(Path.GetTempPath(), "solreMex-tests-" + Guid.NewGuid().ToString("N"));
+            Program.tempDirectory = Settings.appDirectory + "/";
+            Program.jobsDirectory = Settings.appDirectory + "/jobs/";
+            Directory.CreateDirectory(Program.jobsDirectory);
+        }
+
+        public static void Save(POSType type, bool learningMode = false)
+        {
+            Settings.LoadSettings();
+            Settings.CurrentSettings.POSType = type;
+            Settings.CurrentSettings.LearningMode = learningMode;
+            Settings.SaveSettings();
+        }
+
+        public static Receipt Parse(POSType type, string receiptData, string username = "retailer")
+        {
+            Save(type);
+            bool hasNoUsername = false;
+            return ReceiptParser.Parse(receiptData, username, ref hasNoUsername);
+        }
+    }
+}
