@@ -23,7 +23,7 @@ namespace Retailer.Helpers.Parsers
             string[] receiptLines = receiptData.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
 
              // get gst
-            Regex rulGst = new Regex(@"\nTax\(\w+\)$(?<gstNumber>[0-9]+\.[0-9]+)");
+            Regex rulGst = new Regex(@"\nTax\(\w+\)\$(?<gstNumber>[0-9]+\.[0-9]+)");
             var regicesGst = new List<Regex> {
                 rulGst,
             };
