@@ -42,13 +42,13 @@ namespace Retailer.Helpers.Parsers
                 Console.WriteLine(JsonConvert.SerializeObject(itemLines));
 
                 Regex itemRgx = new Regex(@"\n\*\s+(?<itemName>[0-9a-zA-Z :.#%-/]+)\s+\n\s+.*?\s+[0-9]*\.[0-9]+\s+x\s+(?<qty>((?=\.\d|\d)(?:\d+)?(?:\.?\d*))(?:[eE]([+-]?\d+))?)\s+units\s+(?<price>[0-9]*\.[0-9]+)");
-                Item currItem = new Item();
                 if (itemRgx.IsMatch(itemLines))
                 {
                     MatchCollection mc = itemRgx.Matches(itemLines);
                     for (int i = 0; i < mc.Count; i++)
                     {
                         Match m = mc[i];
+                        Item currItem = new Item();
                         currItem.Count = string.Format("{0:F}", Convert.ToDouble(m.Groups["qty"].Value));
                         double tempCount = Convert.ToDouble(currItem.Count);
                         currItem.Price = string.Format("{0:F}", Convert.ToDouble(m.Groups["price"].Value) / tempCount);
