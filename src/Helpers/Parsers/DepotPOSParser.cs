@@ -125,13 +125,13 @@ namespace Retailer.Helpers.Parsers
                         Item item = new Item();
                         item.Name = "";
                         // Layout is "qty name... x total": the words between the first and the
-                        // last two form the name, and the second-to-last word is appended last.
-                        // Example: "2 Hammer Claw 4.50 9.00" gives name "Hammer Claw 4.50".
-                        for (int i = 1; i < receiptLineWords.Length - 2; i++)
+                        // last two form the name.
+                        // Example: "2 Hammer Claw 4.50 9.00" gives name "Hammer Claw".
+                        for (int i = 1; i < receiptLineWords.Length - 3; i++)
                         {
                             item.Name = item.Name + receiptLineWords[i] + " ";
                         }
-                        item.Name += receiptLineWords[receiptLineWords.Length - 2];
+                        item.Name += receiptLineWords[receiptLineWords.Length - 3];
                         Console.WriteLine("Name: " + item.Name);
 
                         item.Count = Double.Parse(receiptLineWords[0]).ToString("f2");
