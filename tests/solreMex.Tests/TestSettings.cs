@@ -2,6 +2,10 @@ using Retailer.Helpers;
 using Retailer.Models;
 using System;
 using System.IO;
+using Xunit;
+
+// The tests share the program's static settings and its config.xml, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Retailer.Tests
 {
