@@ -23,7 +23,7 @@ namespace Retailer.Forms
             // 
             this.StatusLabel.Location = new System.Drawing.Point(12, 12);
             this.StatusLabel.Name = "StatusLabel";
-            this.StatusLabel.Size = new System.Drawing.Size(320, 20);
+            this.StatusLabel.Size = new System.Drawing.Size(320, 26);
             this.StatusLabel.Text = "Downloading the new version...";
             // 
             // DownloadProgressBar

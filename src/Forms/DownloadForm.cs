@@ -37,7 +37,16 @@ namespace Retailer.Forms
                 StatusLabel.Text = "Download failed: " + e.Error.Message;
                 return;
             }
-            Process.Start(filePath);
+            try
+            {
+                Process.Start(filePath);
+            }
+            catch (Exception ex)
+            {
+                // Where the installer can't be run (it is a Windows installer), the file stays.
+                StatusLabel.Text = "Saved " + filePath + ", but it could not be started: " + ex.Message;
+                return;
+            }
             Environment.Exit(0);
         }
     }
