@@ -1,7 +1,5 @@
-using Newtonsoft.Json;
 using Retailer.Models;
 using System;
-using System.Collections.Generic;
 using Xunit;
 
 namespace Retailer.Tests
@@ -15,18 +13,6 @@ namespace Retailer.Tests
     {
         // The line scan of PurchaseDateTimeParser only finds dates in the current year.
         static readonly int Y = DateTime.Now.Year;
-
-        static List<Item> Items(Receipt receipt)
-        {
-            return JsonConvert.DeserializeObject<List<Item>>(receipt.items);
-        }
-
-        static void AssertItem(Item item, string name, string count, string price)
-        {
-            Assert.Equal(name, item.Name);
-            Assert.Equal(count, item.Count);
-            Assert.Equal(price, item.Price);
-        }
 
         [Fact]
         public void MPOS_ReadsHeaderColumns()
@@ -44,10 +30,7 @@ namespace Retailer.Tests
             Assert.Equal(8.00, r.totalAmount, 2);
             Assert.Equal(new DateTime(Y, 4, 4, 14, 30, 0), r.purchaseDateTime);
             Assert.Equal(0, r.gst, 2);
-            List<Item> items = Items(r);
-            Assert.Equal(2, items.Count);
-            AssertItem(items[0], "Milk 1L", "2", "2.50");
-            AssertItem(items[1], "Bread", "1", "3.00");
+            Assert.Equal("Milk 1L|2|2.50;Bread|1|3.00", TestSettings.Items(r));
         }
 
         [Fact]
@@ -68,10 +51,7 @@ namespace Retailer.Tests
             Assert.Equal(17.00, r.totalAmount, 2);
             Assert.Equal(new DateTime(2024, 3, 5, 14, 30, 15), r.purchaseDateTime);
             Assert.Equal(1.55, r.gst, 2);
-            List<Item> items = Items(r);
-            Assert.Equal(2, items.Count);
-            AssertItem(items[0], "Coffee", "3", "4.50");
-            AssertItem(items[1], "Muffin", "1.00", "3.50");
+            Assert.Equal("Coffee|3|4.50;Muffin|1.00|3.50", TestSettings.Items(r));
         }
 
         [Fact]
@@ -92,11 +72,7 @@ namespace Retailer.Tests
             Assert.Equal(17.00, r.totalAmount, 2);
             Assert.Equal(new DateTime(2024, 3, 5, 14, 30, 15), r.purchaseDateTime);
             Assert.Equal(1.55, r.gst, 2);
-            List<Item> items = Items(r);
-            Assert.Equal(3, items.Count);
-            AssertItem(items[0], "MILK", "3", "2.50");
-            AssertItem(items[1], "WHITE BREAD", "1.00", "3.50");
-            AssertItem(items[2], "EGGS", "3.00", "2.00");
+            Assert.Equal("MILK|3|2.50;WHITE BREAD|1.00|3.50;EGGS|3.00|2.00", TestSettings.Items(r));
         }
 
         [Fact]
@@ -117,10 +93,7 @@ namespace Retailer.Tests
             Assert.Equal(12.50, r.totalAmount, 2);
             Assert.Equal(new DateTime(Y, 4, 4, 14, 30, 15), r.purchaseDateTime);
             Assert.Equal(1.14, r.gst, 2);
-            List<Item> items = Items(r);
-            Assert.Equal(2, items.Count);
-            AssertItem(items[0], "Coffee", "2", (4.5).ToString());
-            AssertItem(items[1], "Muffin", "1", (3.5).ToString());
+            Assert.Equal("Coffee|2|" + (4.5).ToString() + ";Muffin|1|" + (3.5).ToString(), TestSettings.Items(r));
         }
 
         [Fact]
@@ -134,10 +107,7 @@ namespace Retailer.Tests
             Assert.Equal(12.50, r.totalAmount, 2);
             Assert.Equal(new DateTime(2024, 3, 5, 14, 30, 15), r.purchaseDateTime);
             Assert.Equal(1.14, r.gst, 2);
-            List<Item> items = Items(r);
-            Assert.Equal(2, items.Count);
-            AssertItem(items[0], "Coffee", "2", "4.50");
-            AssertItem(items[1], "Muffin", "1", "3.50");
+            Assert.Equal("Coffee|2|4.50;Muffin|1|3.50", TestSettings.Items(r));
         }
 
         [Fact]
@@ -160,10 +130,7 @@ namespace Retailer.Tests
             Assert.Equal(154.85, r.totalAmount, 2);
             Assert.Equal(new DateTime(2024, 3, 5, 14, 30, 0), r.purchaseDateTime);
             Assert.Equal(14.08, r.gst, 2);
-            List<Item> items = Items(r);
-            Assert.Equal(2, items.Count);
-            AssertItem(items[0], "BLUE SHIRT", "3", "49.95");
-            AssertItem(items[1], "RED SOCKS", "1.00", "5.00");
+            Assert.Equal("BLUE SHIRT|3|49.95;RED SOCKS|1.00|5.00", TestSettings.Items(r));
         }
 
         [Fact]
@@ -182,10 +149,7 @@ namespace Retailer.Tests
             Assert.Equal(26.90, r.totalAmount, 2);
             Assert.Equal(new DateTime(2024, 3, 5, 14, 30, 15), r.purchaseDateTime);
             Assert.Equal(1.36, r.gst, 2);
-            List<Item> items = Items(r);
-            Assert.Equal(2, items.Count);
-            AssertItem(items[0], "PANADOL 20PK", "2.00", "5.95");
-            AssertItem(items[1], "VITAMIN C", "1.00", "15.00");
+            Assert.Equal("PANADOL 20PK|2.00|5.95;VITAMIN C|1.00|15.00", TestSettings.Items(r));
         }
     }
 }

@@ -1,7 +1,5 @@
-using Newtonsoft.Json;
 using Retailer.Models;
 using System;
-using System.Collections.Generic;
 using Xunit;
 
 namespace Retailer.Tests
@@ -14,18 +12,6 @@ namespace Retailer.Tests
     public class ParsersBTests
     {
         private static readonly int Year = DateTime.Now.Year;
-
-        private static void AssertItems(Receipt receipt, params string[] expected)
-        {
-            List<Item> items = JsonConvert.DeserializeObject<List<Item>>(receipt.items);
-            Assert.Equal(expected.Length / 3, items.Count);
-            for (int i = 0; i < items.Count; i++)
-            {
-                Assert.Equal(expected[3 * i], items[i].Name);
-                Assert.Equal(expected[3 * i + 1], items[i].Count);
-                Assert.Equal(expected[3 * i + 2], items[i].Price);
-            }
-        }
 
         [Fact]
         public void StarrPOS_ReadsOneAndTwoLineItems()
@@ -47,7 +33,7 @@ namespace Retailer.Tests
             Assert.Equal(8.50, r.totalAmount);
             Assert.Equal(0.77, r.gst);
             Assert.Equal(DateTime.Today.AddHours(14).AddMinutes(30), r.purchaseDateTime);
-            AssertItems(r, "Apple", "1", "2.50", "Banana Split", "2", "3.00");
+            Assert.Equal("Apple|1|2.50;Banana Split|2|3.00", TestSettings.Items(r));
         }
 
         [Fact]
@@ -70,7 +56,7 @@ namespace Retailer.Tests
             Assert.Equal(12.00, r.totalAmount);
             Assert.Equal(1.09, r.gst);
             Assert.Equal(new DateTime(2026, 3, 3, 14, 30, 0), r.purchaseDateTime);
-            AssertItems(r, "Hammer Claw", "2.00", "4.50", "Nails", "1.00", "3.00");
+            Assert.Equal("Hammer Claw|2.00|4.50;Nails|1.00|3.00", TestSettings.Items(r));
         }
 
         [Fact]
@@ -95,7 +81,7 @@ namespace Retailer.Tests
             Assert.Equal(21.00, r.totalAmount);
             Assert.Equal(1.91, r.gst);
             Assert.Equal(new DateTime(Year, 3, 3, 14, 30, 0), r.purchaseDateTime);
-            AssertItems(r, "Flat White", "4", "4.00", "Banana Bread Toasted", "1.00", "5.00");
+            Assert.Equal("Flat White|4|4.00;Banana Bread Toasted|1.00|5.00", TestSettings.Items(r));
         }
 
         [Fact]
@@ -115,7 +101,7 @@ namespace Retailer.Tests
             Assert.Equal(6.20, r.totalAmount);
             Assert.Equal(0.56, r.gst);
             Assert.Equal(new DateTime(2026, 3, 3, 14, 5, 33), r.purchaseDateTime);
-            AssertItems(r, "Apple", "2", "2.5", "Banana", "1", "1.2");
+            Assert.Equal("Apple|2|2.5;Banana|1|1.2", TestSettings.Items(r));
         }
 
         [Fact]
@@ -141,7 +127,7 @@ namespace Retailer.Tests
             Assert.Equal(9.00, r.totalAmount);
             Assert.Equal(0.82, r.gst);
             Assert.Equal(new DateTime(Year, 3, 3, 14, 30, 0), r.purchaseDateTime);
-            AssertItems(r, "Apple", "2", "2.50", "Banana Split", "1.00", "4.00");
+            Assert.Equal("Apple|2|2.50;Banana Split|1.00|4.00", TestSettings.Items(r));
         }
 
         [Fact]
@@ -163,7 +149,7 @@ namespace Retailer.Tests
             Assert.Equal(12.50, r.totalAmount);
             Assert.Equal(1.14, r.gst);
             Assert.Equal(new DateTime(2026, 3, 25, 14, 30, 0), r.purchaseDateTime);
-            AssertItems(r, "Panadol", "1.00", "2.50", "Vitamin C", "2.00", "5.00");
+            Assert.Equal("Panadol|1.00|2.50;Vitamin C|2.00|5.00", TestSettings.Items(r));
         }
 
         [Fact]
@@ -185,7 +171,7 @@ namespace Retailer.Tests
             Assert.Equal(11.00, r.totalAmount);
             Assert.Equal(1.00, r.gst);
             Assert.Equal(new DateTime(2026, 3, 25, 14, 30, 0), r.purchaseDateTime);
-            AssertItems(r, "Apple", "2", "2.50", "Banana", "2.00", "3.00");
+            Assert.Equal("Apple|2|2.50;Banana|2.00|3.00", TestSettings.Items(r));
         }
     }
 }

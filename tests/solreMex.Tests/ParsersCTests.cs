@@ -1,21 +1,11 @@
-using Newtonsoft.Json;
 using Retailer.Models;
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using Xunit;
 
 namespace Retailer.Tests
 {
     public class ParsersCTests
     {
-        // Items as "Name|Count|Price" joined by ";", so that a failure shows the whole list.
-        static string Items(Receipt receipt)
-        {
-            List<Item> items = JsonConvert.DeserializeObject<List<Item>>(receipt.items);
-            return string.Join(";", items.Select(i => i.Name + "|" + i.Count + "|" + i.Price));
-        }
-
         [Fact]
         public void HikePOS_ReadsTotalDateGstAndItems()
         {
@@ -32,7 +22,7 @@ namespace Retailer.Tests
             Assert.Equal(13.50, receipt.totalAmount, 2);
             Assert.Equal(new DateTime(2025, 3, 12, 10, 30, 0), receipt.purchaseDateTime);
             Assert.Equal(1.23, receipt.gst, 2);
-            Assert.Equal("Flat White|2|9.00;Blueberry Muffin|1|4.50", Items(receipt));
+            Assert.Equal("Flat White|2|9.00;Blueberry Muffin|1|4.50", TestSettings.Items(receipt));
         }
 
         [Fact]
@@ -55,7 +45,7 @@ namespace Retailer.Tests
             Assert.Equal(22.50, receipt.totalAmount, 2);
             Assert.Equal(new DateTime(2025, 3, 12, 14, 30, 0), receipt.purchaseDateTime);
             Assert.Equal(2.05, receipt.gst, 2);
-            Assert.Equal("Flat White|4|4.50;Muffin|1.00|4.50", Items(receipt));
+            Assert.Equal("Flat White|4|4.50;Muffin|1.00|4.50", TestSettings.Items(receipt));
         }
 
         [Fact]
@@ -76,7 +66,7 @@ namespace Retailer.Tests
             Assert.Equal(18.00, receipt.totalAmount, 2);
             Assert.Equal(new DateTime(2025, 3, 12, 14, 30, 5), receipt.purchaseDateTime);
             Assert.Equal(1.64, receipt.gst, 2);
-            Assert.Equal("Flat White|3|4.50;Muffin|1.00|4.50", Items(receipt));
+            Assert.Equal("Flat White|3|4.50;Muffin|1.00|4.50", TestSettings.Items(receipt));
         }
 
         [Fact]
@@ -96,7 +86,7 @@ namespace Retailer.Tests
             Assert.Equal(13.50, receipt.totalAmount, 2);
             Assert.Equal(new DateTime(2025, 3, 12, 14, 30, 0), receipt.purchaseDateTime);
             Assert.Equal(1.23, receipt.gst, 2);
-            Assert.Equal("Flat White|2.00|4.50;Blueberry Muffin|1.00|4.50", Items(receipt));
+            Assert.Equal("Flat White|2.00|4.50;Blueberry Muffin|1.00|4.50", TestSettings.Items(receipt));
         }
 
         [Fact]
@@ -116,7 +106,7 @@ namespace Retailer.Tests
             Assert.Equal(13.50, receipt.totalAmount, 2);
             Assert.Equal(new DateTime(year, 3, 12, 14, 30, 0), receipt.purchaseDateTime);
             Assert.Equal(1.23, receipt.gst, 2);
-            Assert.Equal("Flat White|2.00|4.50;Muffin|1.00|4.50", Items(receipt));
+            Assert.Equal("Flat White|2.00|4.50;Muffin|1.00|4.50", TestSettings.Items(receipt));
         }
 
         [Fact]
@@ -138,7 +128,7 @@ namespace Retailer.Tests
             Assert.Equal(18.00, receipt.totalAmount, 2);
             Assert.Equal(new DateTime(2025, 3, 12, 14, 30, 0), receipt.purchaseDateTime);
             Assert.Equal(1.64, receipt.gst, 2);
-            Assert.Equal("Flat White|3|4.5;Muffin|1|4.5", Items(receipt));
+            Assert.Equal("Flat White|3|4.5;Muffin|1|4.5", TestSettings.Items(receipt));
         }
 
         [Fact]
@@ -156,7 +146,7 @@ namespace Retailer.Tests
             Assert.Equal(13.50, receipt.totalAmount, 2);
             Assert.Equal(new DateTime(2025, 3, 12, 14, 30, 45), receipt.purchaseDateTime);
             Assert.Equal(1.23, receipt.gst, 2);
-            Assert.Equal("Flat White|2.00|4.50;Muffin|1.00|4.50", Items(receipt));
+            Assert.Equal("Flat White|2.00|4.50;Muffin|1.00|4.50", TestSettings.Items(receipt));
         }
     }
 }

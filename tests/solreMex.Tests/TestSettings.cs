@@ -1,6 +1,9 @@
+using Newtonsoft.Json;
 using Retailer.Helpers;
 using Retailer.Models;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using Xunit;
 
@@ -36,6 +39,16 @@ namespace Retailer.Tests
             Save(type);
             bool hasNoUsername = false;
             return ReceiptParser.Parse(receiptData, username, ref hasNoUsername);
+        }
+
+        /// <summary>
+        /// The receipt's items as "Name|Count|Price" joined by ";", so that a failure shows the
+        /// whole list.
+        /// </summary>
+        public static string Items(Receipt receipt)
+        {
+            List<Item> items = JsonConvert.DeserializeObject<List<Item>>(receipt.items);
+            return string.Join(";", items.Select(i => i.Name + "|" + i.Count + "|" + i.Price));
         }
     }
 }
