@@ -125,6 +125,17 @@ namespace Retailer.Tests
     public class WindowTests
     {
         [Fact]
+        public void ExpiredTokenShowsTheSettingsAsDisconnected()
+        {
+            Settings.CurrentSettings.ConnectionStatus = "Disconnect";
+            using (var settings = new SettingsForm())
+            {
+                settings.UpdateStatus();
+                Assert.Equal("Disconnect", settings.Controls["ConnectionLbl"].Text);
+            }
+        }
+
+        [Fact]
         public void ScanDialogOkGivesTheScannedId()
         {
             using (var scan = new UserScanDialog(1, true))
