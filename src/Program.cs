@@ -390,7 +390,7 @@ namespace Retailer
                 ListenerThread.Start();
                 ConnectionInfo.UpdateConnectionInfo();
                 trayIcon.ShowBalloonTip(1000, "Connected", trayIcon.Text, ToolTipIcon.Info);
-                new ListenerStatusMsg(ConnectionInfo.Address.ToString(), ConnectionInfo.Port.ToString()).Show();
+                Task.Factory.StartNew(() => Application.Run(new ListenerStatusMsg(ConnectionInfo.Address.ToString(), ConnectionInfo.Port.ToString())));
 
             }
             else
@@ -517,6 +517,7 @@ namespace Retailer
                             {
                                 ClientSocket.Close();
                                 ClientSocket = null;
+                                Task.Factory.StartNew(() => Settings_Click(null, null));
                                 return;
                             }
                         }
@@ -628,6 +629,8 @@ namespace Retailer
                         {
                              if(ConnectivityManager.IsShopperIdValid(userQuestion.shopperID))
                             {
+                                Settings.CurrentSettings.NoActionTime = noActionTime = 0;
+                                Settings.SaveSettings();
                                 receipt.id = receipt.id.Replace("placeholder", userQuestion.shopperID);
                                 receipt.shopperId = userQuestion.shopperID;
                                 bool sendResult = ConnectivityManager.SendReceipt(receipt);
@@ -676,6 +679,8 @@ namespace Retailer
                         }
                         else
                         {
+                            Settings.CurrentSettings.NoActionTime = ++noActionTime;
+                            Settings.SaveSettings();
                             break;
                         }
                     }
@@ -811,6 +816,8 @@ namespace Retailer
             {
                 newToken = ConnectivityManager.GetRefreshedIdToken(username, password);
                 Settings.CurrentSettings.lastRefreshTime = DateTime.Now;
+                Settings.CurrentSettings.idToken = newToken;
+                Settings.SaveSettings();
             }
             catch (Exception ex)
             {
@@ -823,8 +830,6 @@ namespace Retailer
                     sf.ShowDialog();
                 };
             }
-            Settings.CurrentSettings.idToken = newToken;
-            Settings.SaveSettings();     
         }
     }
 }

@@ -68,7 +68,6 @@ namespace Retailer
 
         private void ReceiptStatusForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            DialogResult = DialogResult.Cancel;
             Close();
         }
 

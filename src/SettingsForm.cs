@@ -91,6 +91,7 @@ namespace Retailer
                     if (NameChecker != PrinterNameTextBox.Text)
                         RenamePrinterHelper.RenamePrinter(NameChecker, PrinterNameTextBox.Text);
                     Settings.CurrentSettings.PrinterName = PrinterNameTextBox.Text;
+                    Settings.CurrentSettings.NoActionTime = 0;
 
                     Settings.SaveSettings();
                     Program.isloggedIn = true;

@@ -6,9 +6,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Windows.Forms;
+using Retailer.UI;
 using Xunit;
 
 namespace Retailer.Tests
@@ -84,6 +87,74 @@ namespace Retailer.Tests
         {
             foreach (string f in Directory.GetFiles(Program.jobsDirectory)) File.Delete(f);
             ConnectionInfo.NetworkConnected = false;
+            Send(new byte[] { 0x1b, 0x40, 0x41, 0x0a });
+            string job = Directory.GetFiles(Program.jobsDirectory).Single();
+            Assert.Equal(new byte[] { 0x1b, 0x40, 0x41, 0x0a }, File.ReadAllBytes(job));
+        }
+
+        [Fact]
+        public void ShowRequestOpensTheSettingsWindowAndIsNoReceipt()
+        {
+            TestSettings.Save(POSType.Aronium, learningMode: true);
+            ConnectionInfo.NetworkConnected = true;
+            Program.lastReceivedPDT = DateTime.MinValue;
+            try
+            {
+                Send(Encoding.ASCII.GetBytes("\u0002showprint.sa\u0003"));
+                SettingsForm settings = WaitForForm<SettingsForm>();
+                Assert.NotNull(settings);
+                settings.Invoke(new Action(settings.Close));
+            }
+            finally
+            {
+                ConnectionInfo.NetworkConnected = false;
+            }
+            Assert.Equal(DateTime.MinValue, Program.lastReceivedPDT);
+        }
+
+        [Fact]
+        public void ScansLeftWithoutActionMuteNewReceiptsButNotReprints()
+        {
+            TestSettings.Save(POSType.Aronium);
+            Settings.CurrentSettings.username = "retailer";
+            Settings.CurrentSettings.AutoMute = true;
+            Settings.CurrentSettings.NoActionTime = Program.noActionTime = 3;
+            Settings.SaveSettings();
+            string job = Path.Combine(Program.jobsDirectory, "left.bin");
+            File.WriteAllText(job, Aronium(4));
+            ConnectionInfo.NetworkConnected = Program.isloggedIn = true;
+            var pyramid = new VirtualPyramidForm();
+            pyramid.Show();
+            try
+            {
+                Program.ReceiptHandler(job);
+                UserScanDialog scan = WaitForForm<UserScanDialog>();
+                scan.Invoke(new Action(() => ((Button)scan.Controls["CancelDialogButton"]).PerformClick()));
+                for (int i = 0; i < 50 && Program.noActionTime == 3; i++) Thread.Sleep(100);
+            }
+            finally
+            {
+                pyramid.Close();
+                ConnectionInfo.NetworkConnected = Program.isloggedIn = false;
+            }
+            Settings.LoadSettings();
+            Assert.Equal(4, Settings.CurrentSettings.NoActionTime);
+            Assert.False(ReceiptFilter.IsValidReprintReceipt(true, Aronium(5), Program.noActionTime, TestSettings.Parse(POSType.Aronium, Aronium(5))));
+            Assert.True(ReceiptFilter.IsValidReprintReceipt(true, "REPRINT\n" + Aronium(5), Program.noActionTime, TestSettings.Parse(POSType.Aronium, Aronium(5))));
+            Assert.True(ReceiptFilter.IsValidReprintReceipt(true, Aronium(5), 3, TestSettings.Parse(POSType.Aronium, Aronium(5))));
+        }
+
+        private static string Aronium(int day)
+        {
+            return "Date: 04/" + day + "/" + DateTime.Now.Year + " 2:30:15 PM\n--------------\nApple\n2 x $1.50 $3.00\n" +
+                "--------------\nTOTAL: $3.00\nTax 10%: $0.27\n";
+        }
+
+        /// <summary>
+        /// Hands the bytes to ProcessReceipt as a POS program's print job over a socket.
+        /// </summary>
+        private static void Send(byte[] bytes)
+        {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             using (var client = new TcpClient())
@@ -93,14 +164,26 @@ namespace Retailer.Tests
                 typeof(Program).GetField("isRunning", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
                 var worker = new Thread(() => Program.ProcessReceipt(server));
                 worker.Start();
-                client.GetStream().Write(new byte[] { 0x1b, 0x40, 0x41, 0x0a }, 0, 4);
+                client.GetStream().Write(bytes, 0, bytes.Length);
                 Assert.Equal(0x06, client.GetStream().ReadByte());
                 client.Client.Shutdown(SocketShutdown.Send);
                 Assert.True(worker.Join(5000));
             }
             listener.Stop();
-            string job = Directory.GetFiles(Program.jobsDirectory).Single();
-            Assert.Equal(new byte[] { 0x1b, 0x40, 0x41, 0x0a }, File.ReadAllBytes(job));
+        }
+
+        /// <summary>
+        /// The window of that type that the program opened on another thread, or null after 10 s.
+        /// </summary>
+        public static T WaitForForm<T>() where T : Form
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (form != null) return form;
+                Thread.Sleep(100);
+            }
+            return null;
         }
 
         [Fact]

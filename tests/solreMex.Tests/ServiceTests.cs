@@ -4,6 +4,7 @@ using Retailer.UI;
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
@@ -89,6 +90,32 @@ namespace Retailer.Tests
         }
 
         [Fact]
+        public void SignInAfterAFailedRefreshIsKept()
+        {
+            TestSettings.Save(POSType.Aronium);
+            Settings.CurrentSettings.username = "shop1";
+            Settings.CurrentSettings.password = "pass1";
+            Settings.SaveSettings();
+            server.Start("--update-version 13.0.2"); // a new service run knows no refresh token
+            string signedIn = null;
+            var user = new Thread(() =>
+            {
+                Form expired = ReceiptTests.WaitForForm<Form>();
+                expired.Invoke(new Action(() => expired.Controls.OfType<Button>().First().PerformClick()));
+                SettingsForm settings = ReceiptTests.WaitForForm<SettingsForm>();
+                Settings.CurrentSettings.idToken = signedIn = ConnectivityManager.IsRetailerValid("shop1", "pass1");
+                Settings.SaveSettings();
+                settings.Invoke(new Action(settings.Close));
+            });
+            user.Start();
+            Program.refreshIdToken();
+            Assert.True(user.Join(5000));
+            Settings.LoadSettings();
+            Assert.Equal(signedIn, Settings.CurrentSettings.idToken);
+            Assert.True(ConnectivityManager.IsShopperIdValid("1234567"));
+        }
+
+        [Fact]
         public void UpdateUrlNamesTheNewVersionOrNah()
         {
             Assert.EndsWith("/downloads/solremex-Setup-x86-R13.0.2.msi", ConnectivityManager.GetDownloadURL());
@@ -132,6 +159,18 @@ namespace Retailer.Tests
             {
                 settings.UpdateStatus();
                 Assert.Equal("Disconnect", settings.Controls["ConnectionLbl"].Text);
+            }
+        }
+
+        [Fact]
+        public void RetryOfAFailedSaveReachesTheCaller()
+        {
+            using (var status = new ReceiptStatusMsg(false))
+            using (var click = new System.Windows.Forms.Timer { Interval = 300 })
+            {
+                click.Tick += (s, e) => { click.Stop(); ((Button)status.Controls["RetryButton"]).PerformClick(); };
+                click.Start();
+                Assert.Equal(DialogResult.Retry, status.ShowDialog());
             }
         }
 
