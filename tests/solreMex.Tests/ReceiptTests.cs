@@ -101,7 +101,7 @@ namespace Retailer.Tests
             try
             {
                 Send(Encoding.ASCII.GetBytes("\u0002showprint.sa\u0003"));
-                SettingsForm settings = WaitForForm<SettingsForm>();
+                SettingsForm settings = TestSettings.WaitForForm<SettingsForm>();
                 Assert.NotNull(settings);
                 settings.Invoke(new Action(settings.Close));
             }
@@ -128,7 +128,7 @@ namespace Retailer.Tests
             try
             {
                 Program.ReceiptHandler(job);
-                UserScanDialog scan = WaitForForm<UserScanDialog>();
+                UserScanDialog scan = TestSettings.WaitForForm<UserScanDialog>();
                 scan.Invoke(new Action(() => ((Button)scan.Controls["CancelDialogButton"]).PerformClick()));
                 for (int i = 0; i < 50 && Program.noActionTime == 3; i++) Thread.Sleep(100);
             }
@@ -139,9 +139,11 @@ namespace Retailer.Tests
             }
             Settings.LoadSettings();
             Assert.Equal(4, Settings.CurrentSettings.NoActionTime);
-            Assert.False(ReceiptFilter.IsValidReprintReceipt(true, Aronium(5), Program.noActionTime, TestSettings.Parse(POSType.Aronium, Aronium(5))));
-            Assert.True(ReceiptFilter.IsValidReprintReceipt(true, "REPRINT\n" + Aronium(5), Program.noActionTime, TestSettings.Parse(POSType.Aronium, Aronium(5))));
-            Assert.True(ReceiptFilter.IsValidReprintReceipt(true, Aronium(5), 3, TestSettings.Parse(POSType.Aronium, Aronium(5))));
+            string next = Aronium(5);
+            Receipt receipt = TestSettings.Parse(POSType.Aronium, next);
+            Assert.False(ReceiptFilter.IsValidReprintReceipt(true, next, Program.noActionTime, receipt));
+            Assert.True(ReceiptFilter.IsValidReprintReceipt(true, "REPRINT\n" + next, Program.noActionTime, receipt));
+            Assert.True(ReceiptFilter.IsValidReprintReceipt(true, next, 3, receipt));
         }
 
         private static string Aronium(int day)
@@ -170,20 +172,6 @@ namespace Retailer.Tests
                 Assert.True(worker.Join(5000));
             }
             listener.Stop();
-        }
-
-        /// <summary>
-        /// The window of that type that the program opened on another thread, or null after 10 s.
-        /// </summary>
-        public static T WaitForForm<T>() where T : Form
-        {
-            for (int i = 0; i < 100; i++)
-            {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault();
-                if (form != null) return form;
-                Thread.Sleep(100);
-            }
-            return null;
         }
 
         [Fact]

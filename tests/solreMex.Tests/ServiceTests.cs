@@ -100,9 +100,9 @@ namespace Retailer.Tests
             string signedIn = null;
             var user = new Thread(() =>
             {
-                Form expired = ReceiptTests.WaitForForm<Form>();
+                Form expired = TestSettings.WaitForForm<Form>();
                 expired.Invoke(new Action(() => expired.Controls.OfType<Button>().First().PerformClick()));
-                SettingsForm settings = ReceiptTests.WaitForForm<SettingsForm>();
+                SettingsForm settings = TestSettings.WaitForForm<SettingsForm>();
                 Settings.CurrentSettings.idToken = signedIn = ConnectivityManager.IsRetailerValid("shop1", "pass1");
                 Settings.SaveSettings();
                 settings.Invoke(new Action(settings.Close));

@@ -5,6 +5,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 // The tests share the program's static settings and its config.xml, so they run one at a time.
@@ -49,6 +51,20 @@ namespace Retailer.Tests
         {
             List<Item> items = JsonConvert.DeserializeObject<List<Item>>(receipt.items);
             return string.Join(";", items.Select(i => i.Name + "|" + i.Count + "|" + i.Price));
+        }
+
+        /// <summary>
+        /// The window of that type that the program opened on another thread, or null after 10 s.
+        /// </summary>
+        public static T WaitForForm<T>() where T : Form
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (form != null) return form;
+                Thread.Sleep(100);
+            }
+            return null;
         }
     }
 }
