@@ -310,7 +310,8 @@ namespace Retailer
                 try
                 {
                     Assembly entryAssembly = Assembly.GetEntryAssembly();
-                    Process.Start(Directory.GetCurrentDirectory() + "\\solreMex.exe");
+                    Process.Start(Path.Combine(Directory.GetCurrentDirectory(), "solreMex.exe"));
+                    trayIcon.Visible = false;
                     Environment.Exit(0);
                 }
                 catch (Exception ex)

@@ -16,7 +16,7 @@ namespace Retailer
             }
             using (FileSystemWatcher watcher = new FileSystemWatcher())
             {
-                watcher.Path = path;
+                watcher.Path = Path.GetFullPath(path);
                 watcher.NotifyFilter = NotifyFilters.FileName;
                 watcher.Filter = "*.*";
                 // Only renames are handled, so a receipt counts once its writer renames it into

@@ -92,7 +92,7 @@ namespace Retailer.Tests
                 "TAX INVOICE\n" +
                 "03/03/2026 14:05:33\n" +
                 "2 Apple 5.00\n" +
-                "1 Banana 1.20\n" +
+                "1 Banana  Split 1.20\n" +
                 "TOTAL 6.20\n" +
                 "GST 0.56\n";
 
@@ -101,7 +101,7 @@ namespace Retailer.Tests
             Assert.Equal(6.20, r.totalAmount);
             Assert.Equal(0.56, r.gst);
             Assert.Equal(new DateTime(2026, 3, 3, 14, 5, 33), r.purchaseDateTime);
-            Assert.Equal("Apple|2|2.5;Banana|1|1.2", TestSettings.Items(r));
+            Assert.Equal("Apple|2|2.5;Banana Split|1|1.2", TestSettings.Items(r));
         }
 
         [Fact]

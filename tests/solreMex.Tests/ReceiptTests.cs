@@ -179,13 +179,15 @@ namespace Retailer.Tests
         {
             TestSettings.Save(POSType.FutureNet);
             string spool = PrinterTests.Spool("Receipts");
-            string folder = Directory.CreateDirectory(Path.Combine(Settings.appDirectory, "txWaiting")).FullName;
+            // The path as the settings window saves it, with the Windows tail appended.
+            string saved = Settings.appDirectory + @"\FutureNet\ConveniencePOS\txWaiting";
+            string folder = Directory.CreateDirectory(saved).FullName;
             Settings.CurrentSettings.ReceiptPrinter = "Receipts";
             Settings.CurrentSettings.username = "retailer";
             Settings.SaveSettings();
             ConnectionInfo.NetworkConnected = true;
             Program.isXMLRunning = true;
-            new Thread(() => ReceiptListener.Listen(folder)) { IsBackground = true }.Start();
+            new Thread(() => ReceiptListener.Listen(saved)) { IsBackground = true }.Start();
             try
             {
                 Thread.Sleep(500);

@@ -49,8 +49,8 @@ namespace Retailer.Helpers.Parsers
                         item.Name = "";
                         for (int j = 1; j < receiptLineWords.Length - 1; j++)
                         {
-                            // Name words are joined with no space between them.
-                            item.Name += receiptLineWords[j];
+                            // Name words are joined with single spaces.
+                            item.Name += (j > 1 ? " " : "") + receiptLineWords[j];
                         }
                         item.Count = receiptLineWords[0];
                         // Unit price is the line total divided by the quantity, with no rounding;
