@@ -130,7 +130,8 @@ namespace Retailer.Tests
                 Program.ReceiptHandler(job);
                 UserScanDialog scan = TestSettings.WaitForForm<UserScanDialog>();
                 scan.Invoke(new Action(() => ((Button)scan.Controls["CancelDialogButton"]).PerformClick()));
-                for (int i = 0; i < 50 && Program.noActionTime == 3; i++) Thread.Sleep(100);
+                // The handler's thread saves the count after it sets it: read config.xml once it is written.
+                for (int i = 0; i < 50 && !SavedWholly("<NoActionTime>4</NoActionTime>"); i++) Thread.Sleep(100);
             }
             finally
             {
@@ -144,6 +145,15 @@ namespace Retailer.Tests
             Assert.False(ReceiptFilter.IsValidReprintReceipt(true, next, Program.noActionTime, receipt));
             Assert.True(ReceiptFilter.IsValidReprintReceipt(true, "REPRINT\n" + next, Program.noActionTime, receipt));
             Assert.True(ReceiptFilter.IsValidReprintReceipt(true, next, 3, receipt));
+        }
+
+        private static bool SavedWholly(string element)
+        {
+            using (var reader = new StreamReader(new FileStream(Settings.appDirectory + "\\config.xml", FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            {
+                string saved = reader.ReadToEnd();
+                return saved.Contains(element) && saved.TrimEnd().EndsWith("</Settings>");
+            }
         }
 
         private static string Aronium(int day)
