@@ -31,27 +31,34 @@ namespace Retailer
             ThreadPool.QueueUserWorkItem(
             delegate (object state)
             {
-                Thread.Sleep(50);
-                this.Invoke(new Action(() =>
+                try
                 {
-                    WindowState = FormWindowState.Normal;
-                    TopLevel = true;
-                    TopMost = true;
-                    Activate();
+                    Thread.Sleep(50);
+                    this.Invoke(new Action(() =>
+                    {
+                        WindowState = FormWindowState.Normal;
+                        TopLevel = true;
+                        TopMost = true;
+                        Activate();
 
-                    WindowHelper.SetForegroundWindow(Handle);
-                    WindowHelper.SwitchToThisWindow(Handle, true);
-                    BringToFront();
-                    Focus();
-                    WindowHelper.ActivateEx(Handle);
-                }));
+                        WindowHelper.SetForegroundWindow(Handle);
+                        WindowHelper.SwitchToThisWindow(Handle, true);
+                        BringToFront();
+                        Focus();
+                        WindowHelper.ActivateEx(Handle);
+                    }));
 
-                // The pop-up closes itself about two seconds after it comes to the front.
-                Thread.Sleep(2000);
-                this.Invoke(new Action(() =>
+                    // The pop-up closes itself about two seconds after it comes to the front.
+                    Thread.Sleep(2000);
+                    this.Invoke(new Action(() =>
+                    {
+                        Close();
+                    }));
+                }
+                catch (InvalidOperationException)
                 {
-                    Close();
-                }));
+                    // the pop-up was closed by the user before its time
+                }
             });
         }
     }

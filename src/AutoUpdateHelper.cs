@@ -32,7 +32,7 @@ namespace Retailer
                 var ns = downloadURL.Substring(downloadURL.IndexOf("solremex-Setup-x86-R") + 20);
                 var serverVersion = ns.Remove(ns.IndexOf(".msi"));
                 var dialogResult = DialogResult.None;
-                if (serverVersion.CompareTo(localVersion) > 0)
+                if (new Version(serverVersion).CompareTo(new Version(localVersion)) > 0)
                 {
                     dialogResult = MessageBox.Show("Current Version: " + localVersion + ", New version: " + serverVersion + ". Do you want to update now?" + "\rNote: After updating you need to login again.", "There is a new version available on the server.", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
                     if (dialogResult == DialogResult.Yes)

@@ -36,28 +36,35 @@ namespace Retailer
             ThreadPool.QueueUserWorkItem(
             delegate (object state)
             {
-                // The work runs on a pool thread, so every UI change goes through Invoke. The
-                // short wait lets Load finish before the form is pushed to the front, and the form
-                // closes about two seconds later.
-                Thread.Sleep(50);
-                this.Invoke(new Action(() =>
+                try
                 {
-                    WindowState = FormWindowState.Normal;
-                    TopLevel = true;
-                    TopMost = true;
-                    Activate();
+                    // The work runs on a pool thread, so every UI change goes through Invoke. The
+                    // short wait lets Load finish before the form is pushed to the front, and the form
+                    // closes about two seconds later.
+                    Thread.Sleep(50);
+                    this.Invoke(new Action(() =>
+                    {
+                        WindowState = FormWindowState.Normal;
+                        TopLevel = true;
+                        TopMost = true;
+                        Activate();
 
-                    WindowHelper.SetForegroundWindow(Handle);
-                    WindowHelper.SwitchToThisWindow(Handle, true);
-                    BringToFront();
-                    Focus();
-                    WindowHelper.ActivateEx(Handle);
-                }));
-                Thread.Sleep(2000);
-                this.Invoke(new Action(() =>
+                        WindowHelper.SetForegroundWindow(Handle);
+                        WindowHelper.SwitchToThisWindow(Handle, true);
+                        BringToFront();
+                        Focus();
+                        WindowHelper.ActivateEx(Handle);
+                    }));
+                    Thread.Sleep(2000);
+                    this.Invoke(new Action(() =>
+                    {
+                        Close();
+                    }));
+                }
+                catch (InvalidOperationException)
                 {
-                    Close();
-                }));
+                    // the pop-up was closed by the user before its time
+                }
             });
         }
 

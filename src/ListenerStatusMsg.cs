@@ -34,26 +34,33 @@ namespace Retailer
             ThreadPool.QueueUserWorkItem(
             delegate (object state)
             {
-                Thread.Sleep(50);
-                this.Invoke(new Action(() =>
+                try
                 {
-                    WindowState = FormWindowState.Normal;
-                    TopLevel = true;
-                    TopMost = true;
-                    Activate();
+                    Thread.Sleep(50);
+                    this.Invoke(new Action(() =>
+                    {
+                        WindowState = FormWindowState.Normal;
+                        TopLevel = true;
+                        TopMost = true;
+                        Activate();
 
-                    WindowHelper.SetForegroundWindow(Handle);
-                    WindowHelper.SwitchToThisWindow(Handle, true);
-                    BringToFront();
-                    Focus();
-                    WindowHelper.ActivateEx(Handle);
-                }));
+                        WindowHelper.SetForegroundWindow(Handle);
+                        WindowHelper.SwitchToThisWindow(Handle, true);
+                        BringToFront();
+                        Focus();
+                        WindowHelper.ActivateEx(Handle);
+                    }));
 
-                Thread.Sleep(2000);
-                this.Invoke(new Action(() =>
+                    Thread.Sleep(2000);
+                    this.Invoke(new Action(() =>
+                    {
+                        Close();
+                    }));
+                }
+                catch (InvalidOperationException)
                 {
-                    Close();
-                }));
+                    // the pop-up was closed by the user before its time
+                }
             });
         }
     }

@@ -187,6 +187,7 @@ namespace Retailer
             }
             catch (Exception ex)
             {
+                Application_ThreadException(null, new ThreadExceptionEventArgs(ex));
             }
             finally
             {
@@ -409,7 +410,8 @@ namespace Retailer
         /// </summary>
         private static void ListenerThreadFunction()
         {
-            while (isRunning)
+            // A listener stopped and started again leaves its old thread to end here.
+            while (isRunning && ListenerThread == Thread.CurrentThread)
             {
                 try
                 {
@@ -489,8 +491,8 @@ namespace Retailer
                 //Acknowledge the connection
                 ClientSocket.Send(new byte[] { 0x06 });
 
-                // Create a temp file to store the received packet.
-                string tempFileName = Program.jobsDirectory + "\\" + DateTime.Now.ToString("yyyyMMddHHmmss");
+                // Create a temp file to store the received packet, one for each job.
+                string tempFileName = Program.jobsDirectory + "\\" + DateTime.Now.ToString("yyyyMMddHHmmss") + "-" + Guid.NewGuid().ToString("N");
                 tempFileName += ".bin";
 
                 using (FileStream fs = new FileStream(tempFileName, FileMode.Append))
@@ -539,6 +541,7 @@ namespace Retailer
             }
             finally
             {
+                ClientSocket?.Close();
                 System.GC.Collect();
             }
         }
@@ -589,6 +592,10 @@ namespace Retailer
                     loginMsg.ShowDialog();
 
                     lastWarningTime = DateTime.Now;
+                    return;
+                }
+                if (isloggedIn == false)
+                {
                     return;
                 }
 
@@ -711,13 +718,21 @@ namespace Retailer
                     CheckScannerConnected();
                     if (ConnectionInfo.IsPyramidConnected())
                     {
-                        if (DeviceMsgDialog.msgWindow != null)
+                        DeviceMsgDialog msgWindow = DeviceMsgDialog.msgWindow;
+                        if (msgWindow != null)
                         {
-                            DeviceMsgDialog.msgWindow.Invoke((Action)(() =>
+                            try
                             {
-                                DeviceMsgDialog.msgWindow.DialogResult = DialogResult.Retry;
-                                DeviceMsgDialog.msgWindow.Close();
-                            }));
+                                msgWindow.Invoke((Action)(() =>
+                                {
+                                    msgWindow.DialogResult = DialogResult.Retry;
+                                    msgWindow.Close();
+                                }));
+                            }
+                            catch (InvalidOperationException)
+                            {
+                                // not shown yet, or closed meanwhile: looked at again next second
+                            }
                         }
                     }
                     if (previousStatus != ConnectionInfo.IsPyramidConnected())

@@ -29,16 +29,23 @@ namespace Retailer
 
         private static void OnCreated(object source, FileSystemEventArgs e)
         {
-
-            string receiptData = File.ReadAllText(e.FullPath);
-            // A plain text search: sale, return and cashout receipts pass on unless they are
-            // marked voided anywhere in the file.
-            if (receiptData.Contains("txType=\"sale\"") || receiptData.Contains("txType=\"return\"") || receiptData.Contains("txType=\"cashout\""))
+            try
             {
-                if (!receiptData.Contains("txState=\"voided\""))
+                string receiptData = File.ReadAllText(e.FullPath);
+                // A plain text search: sale, return and cashout receipts pass on unless they are
+                // marked voided anywhere in the file.
+                if (receiptData.Contains("txType=\"sale\"") || receiptData.Contains("txType=\"return\"") || receiptData.Contains("txType=\"cashout\""))
                 {
-                    Program.ReceiptHandler(e.FullPath);
+                    if (!receiptData.Contains("txState=\"voided\""))
+                    {
+                        Program.ReceiptHandler(e.FullPath);
+                    }
                 }
+            }
+            catch (Exception ex)
+            {
+                // a file still locked or already gone is left, and the watcher goes on
+                Console.WriteLine("in receipt listener: " + ex.Message);
             }
         }
     }

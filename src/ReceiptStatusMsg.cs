@@ -38,31 +38,37 @@ namespace Retailer
             ThreadPool.QueueUserWorkItem(
             delegate (object state)
             {
-                // The short wait lets Load return first. Activation is repeated because one
-                // foreground request from a background process can be refused.
-                Thread.Sleep(50);
-                this.Invoke(new Action(() =>
+                try
                 {
-                    WindowState = FormWindowState.Normal;
-                    TopLevel = true;
-                    TopMost = true;
-                    Activate();
-
-                    WindowHelper.SetForegroundWindow(Handle);
-                    WindowHelper.SwitchToThisWindow(Handle, true);
-                    BringToFront();
-                    Focus();
-                    WindowHelper.ActivateEx(Handle);
-                }));
-                if (!CancelButton.Visible) // auto close in 2 seconds only when the button is gone
-                {
-                    Thread.Sleep(2000);
+                    // The short wait lets Load return first. Activation is repeated because one
+                    // foreground request from a background process can be refused.
+                    Thread.Sleep(50);
                     this.Invoke(new Action(() =>
                     {
-                        Close();
-                    }));
-                }
+                        WindowState = FormWindowState.Normal;
+                        TopLevel = true;
+                        TopMost = true;
+                        Activate();
 
+                        WindowHelper.SetForegroundWindow(Handle);
+                        WindowHelper.SwitchToThisWindow(Handle, true);
+                        BringToFront();
+                        Focus();
+                        WindowHelper.ActivateEx(Handle);
+                    }));
+                    if (!CancelButton.Visible) // auto close in 2 seconds only when the button is gone
+                    {
+                        Thread.Sleep(2000);
+                        this.Invoke(new Action(() =>
+                        {
+                            Close();
+                        }));
+                    }
+                }
+                catch (InvalidOperationException)
+                {
+                    // the pop-up was closed by the user before its time
+                }
             });
         }
 

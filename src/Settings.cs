@@ -7,6 +7,8 @@ using Retailer.Models;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 using System.Timers;
+using System.Text;
+using System.Security.Cryptography;
 
 namespace Retailer
 {
@@ -18,12 +20,20 @@ namespace Retailer
 
         public bool isConfigured { get; set; }
         public string username { get; set; }
+        // The password and the id token are written encrypted for the signed-in Windows user,
+        // since config.xml lies in a folder that every local user can read.
+        [XmlIgnore]
         public string password { get; set; }
+        [XmlElement("password")]
+        public string protectedPassword { get { return Protect(password); } set { password = Unprotect(value); } }
         public bool UseReceiptPrinter { get; set; }
         public string ReceiptPrinter { get; set; }
         public string ConnectionStatus { get; set; }
         public Color ConnectionColor { get; set; }
+        [XmlIgnore]
         public string idToken { get; set; }
+        [XmlElement("idToken")]
+        public string protectedIdToken { get { return Protect(idToken); } set { idToken = Unprotect(value); } }
         public string path { get; set; }
         public DateTime lastRefreshTime { get; set; }
         public string pdfPath { get; set; }
@@ -69,6 +79,23 @@ namespace Retailer
         public static void SaveSettings()
         {
             WriteToXmlFile(appDirectory + "\\config.xml", CurrentSettings, false);
+        }
+        private static string Protect(string value)
+        {
+            if (String.IsNullOrEmpty(value)) return value;
+            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, DataProtectionScope.CurrentUser));
+        }
+        private static string Unprotect(string value)
+        {
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser));
+            }
+            catch (Exception)
+            {
+                // empty, or written in plain text before it was encrypted
+                return value;
+            }
         }
         private static void WriteToXmlFile<T>(string filePath, T objectToWrite, bool append = false) where T : new()
         {

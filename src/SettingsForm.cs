@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Diagnostics;
+using System.Net.Http;
 
 namespace Retailer
 {
@@ -25,7 +26,13 @@ namespace Retailer
             {
                 if (!ConnectionInfo.NetworkConnected)
                 {
+                    AutoSaveTimer.Enabled = false;
                     MessageBox.Show("You are offline now. Please check your network and try again.", "Network Error", MessageBoxButtons.OK);
+                    return;
+                }
+
+                if (UserNameBox.Text == "" && PasswordBox.Text == "")
+                {
                     return;
                 }
 
@@ -37,11 +44,6 @@ namespace Retailer
 
                 try
                 {
-                    if (UserNameBox.Text == "" && PasswordBox.Text == "")
-                    {
-                        return;
-                    }
-
                     string idToken = ConnectivityManager.IsRetailerValid(UserNameBox.Text, PasswordBox.Text);
                     this.ConnectionLbl.Text = "Connected";
                     ConnectionLbl.ForeColor = Color.DarkOliveGreen;
@@ -100,7 +102,9 @@ namespace Retailer
 
                     Program.RestartApplication();
                 }
-                catch (Exception)
+                // Only a refused sign-in is told here; an unreachable service and any other
+                // failure are shown by the catches below.
+                catch (AggregateException ex) when (!(ex.InnerException is HttpRequestException))
                 {
                     if (Settings.CurrentSettings.username != "" && Settings.CurrentSettings.password != "")
                     {
@@ -149,6 +153,8 @@ namespace Retailer
                 }
                 AlertDialog alert = new AlertDialog(temp);
                 alert.Show();
+                this.ConnectionLbl.Text = "Disconnect";
+                ConnectionLbl.ForeColor = Color.IndianRed;
                 ResetLifeTime();
             }
             catch (Exception es)

@@ -128,7 +128,8 @@ namespace Retailer.Helpers
                 if (cashDrawerCommand != "")
                 {
                     string filePath = Program.tempDirectory + @"Drawer Commands\" + DateTime.Now.ToString("yyyyMMdd-HHmmss") + ".txt";
-                    WriteToFile(cashDrawerCommand, filePath);
+                    // one byte a character, as the printer takes the command
+                    WriteToFile(cashDrawerCommand, filePath, Encoding.GetEncoding(28591));
                     PhysicalPrinterHelper.SendFileToPrinter(Settings.CurrentSettings.ReceiptPrinter, filePath);
                 }
             }
@@ -155,12 +156,12 @@ namespace Retailer.Helpers
                 return true;
             }
         }
-        public static void WriteToFile(string text, string filePath)
+        public static void WriteToFile(string text, string filePath, Encoding encoding = null)
         {
             try
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(filePath));
-                byte[] encodedReceipt = Encoding.UTF8.GetBytes(text);
+                byte[] encodedReceipt = (encoding ?? Encoding.UTF8).GetBytes(text);
                 using (FileStream fs = new FileStream(filePath, FileMode.Create, FileAccess.Write))
                 {
                     fs.Write(encodedReceipt, 0, encodedReceipt.Length);
@@ -168,6 +169,7 @@ namespace Retailer.Helpers
             }
             catch (Exception)
             {
+                throw; // the callers send no file that was not written whole
             }
         }
     }

@@ -83,13 +83,14 @@ namespace Retailer.Tests
         }
 
         [Fact]
-        public void JobReceivedOverASocketBecomesAJobFile()
+        public void JobsReceivedOverASocketBecomeAJobFileEach()
         {
             foreach (string f in Directory.GetFiles(Program.jobsDirectory)) File.Delete(f);
             ConnectionInfo.NetworkConnected = false;
             Send(new byte[] { 0x1b, 0x40, 0x41, 0x0a });
-            string job = Directory.GetFiles(Program.jobsDirectory).Single();
-            Assert.Equal(new byte[] { 0x1b, 0x40, 0x41, 0x0a }, File.ReadAllBytes(job));
+            Send(new byte[] { 0x42, 0x0a });
+            string[] jobs = Directory.GetFiles(Program.jobsDirectory).Select(File.ReadAllText).OrderBy(j => j, StringComparer.Ordinal).ToArray();
+            Assert.Equal(new[] { "\u001b@A\n", "B\n" }, jobs);
         }
 
         [Fact]

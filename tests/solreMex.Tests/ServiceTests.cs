@@ -131,6 +131,28 @@ namespace Retailer.Tests
         }
 
         [Fact]
+        public void NewerVersionIsOfferedByItsNumbersNotItsText()
+        {
+            server.Start("--update-version 13.0.10");
+            ConnectionInfo.NetworkConnected = true;
+            try
+            {
+                var check = new Thread(() => AutoUpdateHelper.CheckUpdate("13.0.9", true));
+                check.Start();
+                Form box = TestSettings.WaitForForm<Form>();
+                string title = box.Text;
+                box.Invoke(new Action(box.Close));
+                Assert.True(check.Join(5000));
+                Assert.Equal("There is a new version available on the server.", title);
+            }
+            finally
+            {
+                ConnectionInfo.NetworkConnected = false;
+                server.Start("--update-version 13.0.2");
+            }
+        }
+
+        [Fact]
         public void AuthenticationStaysOpenUntilTheSignInIsAccepted()
         {
             using (var auth = new AuthanticationForm())
@@ -151,6 +173,51 @@ namespace Retailer.Tests
 
     public class WindowTests
     {
+        [Fact]
+        public void SavedPasswordAndTokenAreNotPlainText()
+        {
+            TestSettings.Save(POSType.Aronium);
+            Settings.CurrentSettings.password = "pass1";
+            Settings.CurrentSettings.idToken = "token-1";
+            Settings.SaveSettings();
+            string saved = File.ReadAllText(Settings.appDirectory + "\\config.xml");
+            Assert.DoesNotContain("pass1", saved);
+            Assert.DoesNotContain("token-1", saved);
+            Settings.LoadSettings();
+            Assert.Equal("pass1", Settings.CurrentSettings.password);
+            Assert.Equal("token-1", Settings.CurrentSettings.idToken);
+        }
+
+        [Fact]
+        public void SaveWithSavedSignInShowsAnUnreachableService()
+        {
+            TestSettings.Save(POSType.Aronium);
+            Settings.CurrentSettings.isConfigured = true;
+            Settings.CurrentSettings.username = "shop1";
+            Settings.CurrentSettings.password = "pass1";
+            Settings.SaveSettings();
+            string endpoint = Environment.GetEnvironmentVariable("AWS_ENDPOINT_URL");
+            Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL", "http://localhost:1/");
+            ConnectionInfo.NetworkConnected = true;
+            try
+            {
+                using (var settings = new SettingsForm())
+                {
+                    settings.Show();
+                    ((Button)settings.Controls["SaveButton"]).PerformClick();
+                    AlertDialog alert = Application.OpenForms.OfType<AlertDialog>().SingleOrDefault();
+                    alert?.Close();
+                    Assert.NotNull(alert);
+                    Assert.Equal("Disconnect", settings.Controls["ConnectionLbl"].Text);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL", endpoint);
+                ConnectionInfo.NetworkConnected = false;
+            }
+        }
+
         [Fact]
         public void ExpiredTokenShowsTheSettingsAsDisconnected()
         {
