@@ -52,6 +52,11 @@ namespace Retailer.Tests
             Assert.Equal(new DateTime(2024, 3, 5, 14, 30, 15), r.purchaseDateTime);
             Assert.Equal(1.55, r.gst, 2);
             Assert.Equal("Coffee|3|4.50;Muffin|1.00|3.50", TestSettings.Items(r));
+
+            // Its date separator and AM/PM markers are not the receipt's.
+            Receipt jp = TestSettings.ParseIn("ja-JP", POSType.Swiftpos, data);
+            Assert.Equal(r.purchaseDateTime, jp.purchaseDateTime);
+            Assert.Equal(1.55, jp.gst, 2);
         }
 
         [Fact]
@@ -94,6 +99,23 @@ namespace Retailer.Tests
             Assert.Equal(new DateTime(Y, 4, 4, 14, 30, 15), r.purchaseDateTime);
             Assert.Equal(1.14, r.gst, 2);
             Assert.Equal("Coffee|2|" + (4.5).ToString() + ";Muffin|1|" + (3.5).ToString(), TestSettings.Items(r));
+        }
+
+        [Fact]
+        public void Aronium_PassesOneLineBlockAndTotalWordInName()
+        {
+            string data =
+                "TOTALLY FRESH\n" +
+                "--------------------------\n" +
+                "Receipt 1001\n" +
+                "--------------------------\n" +
+                "Coffee\n" +
+                "2 x $4.50   $9.00\n" +
+                "--------------------------\n" +
+                "TOTAL: $9.00\n";
+            Receipt r = TestSettings.Parse(POSType.Aronium, data);
+            Assert.Equal(9.00, r.totalAmount, 2);
+            Assert.Equal("Coffee|2|" + (4.5).ToString(), TestSettings.Items(r));
         }
 
         [Fact]

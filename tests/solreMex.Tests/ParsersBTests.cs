@@ -37,6 +37,13 @@ namespace Retailer.Tests
         }
 
         [Fact]
+        public void StarrPOS_ReadsDateOfAnotherDay()
+        {
+            Receipt r = TestSettings.Parse(POSType.StarrPOS, "STARR STORE\n* Apple  2.50\nTOTAL  2.50\n5 Mar 24 14:30\n");
+            Assert.Equal(new DateTime(2024, 3, 5, 14, 30, 0), r.purchaseDateTime);
+        }
+
+        [Fact]
         public void DepotPOS_ReadsItemsBetweenHeaderAndRule()
         {
             string receipt =
@@ -57,6 +64,17 @@ namespace Retailer.Tests
             Assert.Equal(1.09, r.gst);
             Assert.Equal(new DateTime(2026, 3, 3, 14, 30, 0), r.purchaseDateTime);
             Assert.Equal("Hammer Claw|2.00|4.50;Nails|1.00|3.00", TestSettings.Items(r));
+        }
+
+        [Fact]
+        public void DepotPOS_KeepsTotalWhateverTheDateLines()
+        {
+            Receipt r = TestSettings.Parse(POSType.DepotPOS, "DEPOT HARDWARE\nSale Time: 14:30:00\nSale Date: 03/03/2026\nTOTAL 12.00\n");
+            Assert.Equal(new DateTime(2026, 3, 3, 14, 30, 0), r.purchaseDateTime);
+            Assert.Equal(12.00, r.totalAmount);
+            // A date that this culture cannot read.
+            r = TestSettings.ParseIn("en-US", POSType.DepotPOS, "DEPOT HARDWARE\nSale Date: 25/03/2026\nSale Time: 14:30:00\nTOTAL 12.00\n");
+            Assert.Equal(12.00, r.totalAmount);
         }
 
         [Fact]
@@ -85,6 +103,13 @@ namespace Retailer.Tests
         }
 
         [Fact]
+        public void OscarPOS_CountsOneForNameEndingInX()
+        {
+            Receipt r = TestSettings.Parse(POSType.OscarPOS, "OSCAR CAFE\n--------------------\nDetox Juice     6.50\n--------------------\nTOTAL 6.50\n");
+            Assert.Equal("Detox Juice|1.00|6.50", TestSettings.Items(r));
+        }
+
+        [Fact]
         public void NeoPOS_ReadsDateAfterTaxInvoiceAndQuantityLines()
         {
             string receipt =
@@ -102,6 +127,15 @@ namespace Retailer.Tests
             Assert.Equal(0.56, r.gst);
             Assert.Equal(new DateTime(2026, 3, 3, 14, 5, 33), r.purchaseDateTime);
             Assert.Equal("Apple|2|2.5;Banana Split|1|1.2", TestSettings.Items(r));
+        }
+
+        [Fact]
+        public void NeoPOS_ReadsDayFirstDateAndPassesAddressLine()
+        {
+            string receipt = "NEO STORE\n12 High St\nTAX INVOICE\n25/03/2026 14:05:33\n2 Apple 5.00\nTOTAL 5.00\n";
+            Receipt r = TestSettings.ParseIn("en-US", POSType.NeoPOS, receipt);
+            Assert.Equal(new DateTime(2026, 3, 25, 14, 5, 33), r.purchaseDateTime);
+            Assert.Equal("Apple|2|2.5", TestSettings.Items(r));
         }
 
         [Fact]

@@ -26,6 +26,13 @@ namespace Retailer.Tests
         }
 
         [Fact]
+        public void HikePOS_PassesTwoWordLine()
+        {
+            string data = "2025/03/12 10:30 AM\r\nItemSales\r\nTable 5\r\n2 x Flat White $9.00\r\nDiscount $0.00\r\nTotal $9.00\r\n";
+            Assert.Equal("Flat White|2|9.00", TestSettings.Items(TestSettings.Parse(POSType.HikePOS, data)));
+        }
+
+        [Fact]
         public void WPOS_ReadsTotalDateGstAndItems()
         {
             string data = "WPOS Store\n" +
@@ -49,6 +56,13 @@ namespace Retailer.Tests
         }
 
         [Fact]
+        public void WPOS_ReadsDayFirstDateUnderMonthFirstCulture()
+        {
+            string data = "WPOS Store\n25/3/2025 2:30:00 PM\n--------------------\n1 x\nMuffin 4.50\n--------------------\nTotal 4.50\n";
+            Assert.Equal(new DateTime(2025, 3, 25, 14, 30, 0), TestSettings.ParseIn("en-US", POSType.WPOS, data).purchaseDateTime);
+        }
+
+        [Fact]
         public void POSWAY_ReadsTotalDateGstAndItems()
         {
             string data = "POSWAY Store\n" +
@@ -67,6 +81,13 @@ namespace Retailer.Tests
             Assert.Equal(new DateTime(2025, 3, 12, 14, 30, 5), receipt.purchaseDateTime);
             Assert.Equal(1.64, receipt.gst, 2);
             Assert.Equal("Flat White|3|4.50;Muffin|1.00|4.50", TestSettings.Items(receipt));
+        }
+
+        [Fact]
+        public void POSWAY_PassesLinesThatAreNoItems()
+        {
+            string data = "POSWAY Store\n--------------------\nMuffin   $4.50\nTable 12\nFlat White\n  QTY 2 @ $4.50   $9.00\nThank you\n--------------------\n";
+            Assert.Equal("Muffin|1.00|4.50;Flat White|2.00|4.50", TestSettings.Items(TestSettings.Parse(POSType.POSWAY, data)));
         }
 
         [Fact]
@@ -129,6 +150,13 @@ namespace Retailer.Tests
             Assert.Equal(new DateTime(2025, 3, 12, 14, 30, 0), receipt.purchaseDateTime);
             Assert.Equal(1.64, receipt.gst, 2);
             Assert.Equal("Flat White|3|4.5;Muffin|1|4.5", TestSettings.Items(receipt));
+        }
+
+        [Fact]
+        public void ImPOS_ReadsMonthFirstDateUnderDayFirstCulture()
+        {
+            Receipt receipt = TestSettings.ParseIn("en-GB", POSType.ImPOS, "ImPOS Store\nTime: 03/25/2025 2:30:00 PM\n");
+            Assert.Equal(new DateTime(2025, 3, 25, 14, 30, 0), receipt.purchaseDateTime);
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using Retailer.Helpers;
 using Retailer.Models;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.IO;
 using System.Threading;
@@ -41,6 +42,23 @@ namespace Retailer.Tests
             Save(type);
             bool hasNoUsername = false;
             return ReceiptParser.Parse(receiptData, username, ref hasNoUsername);
+        }
+
+        /// <summary>
+        /// Parse with the thread's culture set to the one named, as on a machine of that culture.
+        /// </summary>
+        public static Receipt ParseIn(string culture, POSType type, string receiptData)
+        {
+            CultureInfo saved = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+                return Parse(type, receiptData);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = saved;
+            }
         }
 
         /// <summary>

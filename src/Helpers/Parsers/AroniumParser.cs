@@ -39,7 +39,7 @@ namespace Retailer.Helpers.Parsers
                     receiptData = receiptData.Substring(receiptData.IndexOf("\n") + 1);
                     string[] contents = receiptData.Substring(0, receiptData.IndexOf("--------------")).Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 
-                    if (contents[1].Contains("x") && contents[1].Contains("."))
+                    if (contents.Length > 1 && contents[1].Contains("x") && contents[1].Contains("."))
                     {
                         itemsFound = true;
 

@@ -44,9 +44,9 @@ namespace Retailer.Helpers.Parsers
                         if (receiptLines[i].Contains("Sale Date"))
                         {
                             string[] receiptLineWords = receiptLines[i].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                            // The date is appended, so it must come before the time line for the
-                            // joined string to read "date time".
-                            dateTimeString += receiptLineWords[receiptLineWords.Length - 1];
+                            // The date is put in front, so the joined string reads "date time"
+                            // whichever of the two lines comes first.
+                            dateTimeString = receiptLineWords[receiptLineWords.Length - 1] + dateTimeString;
                             Console.WriteLine("dateTimeString on Sale Date line： " + dateTimeString);
                             dateGrabbed = true;
                         }
@@ -61,7 +61,8 @@ namespace Retailer.Helpers.Parsers
                         // and this block is skipped.
                         if (dateGrabbed && timeGrabbed)
                         {
-                            rawReceiptInfo.PurchaseDateTime = DateTime.Parse(dateTimeString);
+                            DateTime.TryParse(dateTimeString, out DateTime pdt);
+                            rawReceiptInfo.PurchaseDateTime = pdt;
                             Console.WriteLine("PurchaseDateTime grabed: " + rawReceiptInfo.PurchaseDateTime.ToString());
                         }
                     }

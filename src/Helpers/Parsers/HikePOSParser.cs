@@ -112,7 +112,7 @@ namespace Retailer.Helpers.Parsers
                     string[] elements = receiptLines[i].Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries);
                     // The name starts at the third element and ends before the last, which is the
                     // price; the first element is the count.
-                    if (elements.Length > 1)
+                    if (elements.Length > 2)
                     {
                         Console.WriteLine("This is item line.");
                         Item item = new Item();

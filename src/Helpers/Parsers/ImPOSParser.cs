@@ -2,6 +2,7 @@ using Retailer.Models;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace Retailer.Helpers.Parsers
@@ -28,9 +29,8 @@ namespace Retailer.Helpers.Parsers
             if (pdtNumber.IsMatch(receiptData))
             {
                 MatchCollection pdtMatches = pdtNumber.Matches(receiptData);
-                // DateTime.Parse uses the current culture, so the order of day and month depends
-                // on the machine settings.
-                result.PurchaseDateTime = DateTime.Parse(pdtMatches[0].Groups["pdtNumber"].Value);
+                // The date is printed month first or year first, as the invariant culture reads it.
+                result.PurchaseDateTime = DateTime.Parse(pdtMatches[0].Groups["pdtNumber"].Value, CultureInfo.InvariantCulture);
             }
             else
             {

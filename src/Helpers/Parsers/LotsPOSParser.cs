@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using Retailer.Models;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace Retailer.Helpers.Parsers
@@ -29,7 +30,7 @@ namespace Retailer.Helpers.Parsers
                 string minute = PurchaseDateTimeParser.ToDoubleNumberString(match.Groups["minute"].Value);
                 string second = PurchaseDateTimeParser.ToDoubleNumberString(match.Groups["second"].Value);
                 string formattedDateTimeString = $"{day}/{month}/{year} {hour}:{minute}:{second}";
-                rawReceiptInfo.PurchaseDateTime = DateTime.ParseExact(formattedDateTimeString, "dd/MM/yyyy HH:mm:ss", null);
+                rawReceiptInfo.PurchaseDateTime = DateTime.ParseExact(formattedDateTimeString, "dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
             }
 
             /// Parse GST

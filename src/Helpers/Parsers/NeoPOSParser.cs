@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 using Retailer.Models;
@@ -25,12 +26,13 @@ namespace Retailer.Helpers.Parsers
             Regex patternBadCharacters = new Regex("[^0-9a-zA-Z :.#%-/]");
             string receiptYear = DateTime.Now.Year.ToString().Substring(2);
             // The date and time must sit on the line after "TAX INVOICE" with nothing else on it,
-            // for example "\nTAX INVOICE 12/03/2024 14:05:33\n".
+            // for example "\nTAX INVOICE 12/03/2024 14:05:33\n", with the day first.
             Regex patternPDT = new Regex(@"\nTAX\s+INVOICE\s+(?<pdt>([0-9]+(/[0-9]+)+)\s+[0-9]{2}:[0-9]{2}:[0-9]{2}(\.[0-9]{1,3})?)\n");
             if (patternPDT.IsMatch(receiptData))
             {
                 Match matchPDT = patternPDT.Match(receiptData);
-                rawReceiptInfo.PurchaseDateTime = DateTime.Parse(matchPDT.Groups["pdt"].Value);
+                DateTime.TryParseExact(matchPDT.Groups["pdt"].Value, new[] { "d/M/yyyy HH:mm:ss.FFF", "d/M/yy HH:mm:ss.FFF" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime pdt);
+                rawReceiptInfo.PurchaseDateTime = pdt;
             }
 
 
@@ -41,9 +43,9 @@ namespace Retailer.Helpers.Parsers
                 for (int i = 1; i < receiptLines.Length; i++)
                 {
                     string[] receiptLineWords = receiptLines[i].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                    // Any line whose first word is an integer is treated as an item: the quantity,
-                    // then the name, then the line total.
-                    if (receiptLineWords.Length != 0 && RawReceiptInfoParser.isInteger(receiptLineWords[0]))
+                    // Any line whose first word is an integer and last word a number is treated as
+                    // an item: the quantity, then the name, then the line total.
+                    if (receiptLineWords.Length != 0 && RawReceiptInfoParser.isInteger(receiptLineWords[0]) && double.TryParse(receiptLineWords[receiptLineWords.Length - 1], out _))
                     {
                         Item item = new Item();
                         item.Name = "";

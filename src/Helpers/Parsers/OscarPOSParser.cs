@@ -97,9 +97,9 @@ namespace Retailer.Helpers.Parsers
                                     validNameElementIndex++;
                                 }
                             }
-                            else
+                            if (item.Count == null)
                             {
-                                // "n"
+                                // "n", or a first word ending in x that is not a count
                                 item.Count = string.Format("{0:F}", Convert.ToDouble(1));
                             }
                             // Unit price is the line total divided by the count: 7.50 over a count

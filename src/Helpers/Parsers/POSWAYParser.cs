@@ -90,7 +90,7 @@ namespace Retailer.Helpers.Parsers
                         Console.WriteLine(String.Format("Parsing itemLines[{0}]: {1} \n itemRgx matched: Name({2}) Count({3}) Price({4})", count, itemLines[count], addingItem.Name, addingItem.Count, addingItem.Price));
 
                     }
-                    else if (itemRegexSecLine.IsMatch(itemLines[count + 1]))
+                    else if (count + 1 < itemLines.Length && itemRegexSecLine.IsMatch(itemLines[count + 1]))
                     {
                         Match itemRgxSecLineMatch = itemRegexSecLine.Match(itemLines[count + 1]);
                         addingItem.Count = String.Format("{0:F}", Convert.ToDouble(itemRgxSecLineMatch.Groups["qty"].Value));
@@ -102,9 +102,9 @@ namespace Retailer.Helpers.Parsers
                         // Skips the QTY line just consumed as the second half of this item.
                         count++;
                     }
-                    
-                    // This runs even when neither pattern matched, so an unmatched line adds an
-                    // item with empty fields.
+                    // A line that matches neither pattern, such as a note, adds no item.
+                    else { continue; }
+
                     ParserHelper.AddToItems(addingItem, ref itemsWithDuplicates);
 
                 }

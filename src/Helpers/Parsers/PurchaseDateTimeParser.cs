@@ -137,7 +137,7 @@ namespace Retailer.Helpers.Parsers
             DateTime purchaseDateTime = DateTime.MinValue;
 
             // Each pattern must match a whole line in yyyy/m/d HH:mm:ss form, or d/m/yyyy h:mm:ss
-            // AM/PM form; the date is then read by DateTime.Parse under the current culture.
+            // AM/PM form; the date is then read in that form.
             Regex patternYearStart = new Regex(@"\n[0-9]{4}/[1-2]?[0-9]/[1-3]?[0-9] [0-2][0-9](:[0-5][0-9]){2}\n");
             Regex patternDayStart = new Regex(@"\n[1-3]?[0-9]/[1-2]?[0-9]/[0-9]{4} [0-2]?[0-9](:[0-5][0-9]){2} (A|P)M\n");
 
@@ -151,7 +151,7 @@ namespace Retailer.Helpers.Parsers
                     if (pattern.IsMatch(receiptData))
                     {
                         Match match = pattern.Match(receiptData);
-                        purchaseDateTime = DateTime.Parse(match.Value);
+                        purchaseDateTime = DateTime.ParseExact(match.Value.Trim(), new[] { "yyyy/M/d HH:mm:ss", "d/M/yyyy h:mm:ss tt" }, CultureInfo.InvariantCulture, DateTimeStyles.None);
                     }
                 }
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -32,6 +33,7 @@ namespace Retailer.Helpers.Parsers
             // includes '&', quotes, parentheses, '*', '+' and ','; the '*' item markers survive
             // the cleaning because of this.
             Regex pattern = new Regex("[^0-9a-zA-Z :.#%-/]");
+            Regex patternDate = new Regex(@"[0-9]{1,2} (Jan|Feb|Mar|Apr|May|Jun|Jul|Aug|Sep|Oct|Nov|Dec) [0-9]{2}\b");
             string[] receiptLines = receiptData.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
 
 
@@ -51,16 +53,15 @@ namespace Retailer.Helpers.Parsers
 
                     if (rawReceiptInfo.PurchaseDateTime == DateTime.MinValue)
                     {
-                        // Only finds a date printed in today's date in "d MMM yy" form, such as "5
-                        // Mar 24", so a receipt from another day leaves PurchaseDateTime at
-                        // MinValue.
-                        if (receiptLines[i].Contains(DateTime.Now.ToString("d MMM yy")))
+                        // Finds a date printed in "d MMM yy" form with English month names, such
+                        // as "5 Mar 24".
+                        if (patternDate.IsMatch(receiptLines[i]))
                         {
                             // Takes everything from the date to the end of the line, so any time
                             // after it is parsed along with the date.
-                            string dateTimeString = receiptLines[i].Substring(receiptLines[i].IndexOf(DateTime.Now.ToString("d MMM yy")));
+                            string dateTimeString = receiptLines[i].Substring(patternDate.Match(receiptLines[i]).Index);
                             Console.WriteLine("dateTimeString on last line： " + dateTimeString);
-                            rawReceiptInfo.PurchaseDateTime = DateTime.Parse(dateTimeString);
+                            rawReceiptInfo.PurchaseDateTime = DateTime.Parse(dateTimeString, CultureInfo.InvariantCulture);
                             Console.WriteLine("PurchaseDateTime grabed: " + rawReceiptInfo.PurchaseDateTime.ToString());
                         }
                     }

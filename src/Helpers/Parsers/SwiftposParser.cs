@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using Retailer.Models;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace Retailer.Helpers.Parsers
@@ -54,7 +55,7 @@ namespace Retailer.Helpers.Parsers
                     var dateTimeStr = string.Format("{0}/{1}/{2} {3}", dayNumber, monthNumber, yearStr, timeStr);
                     // The day and month were padded to two digits so this strict format accepts
                     // them.
-                    receiptInfo.PurchaseDateTime = DateTime.ParseExact(dateTimeStr, "dd/MM/yyyy hh:mm:ss tt", null);
+                    receiptInfo.PurchaseDateTime = DateTime.ParseExact(dateTimeStr, "dd/MM/yyyy hh:mm:ss tt", CultureInfo.InvariantCulture);
                 }
 
                 // get gst

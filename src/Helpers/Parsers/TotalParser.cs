@@ -40,9 +40,10 @@ namespace Retailer.Helpers.Parsers
                         !receiptLines[i].ToLower().Contains("qty"))
                     {
                         // The number is read from after the word "total", with every character
-                        // that is not a digit or '.' removed. Example: "TOTAL $12.50" gives 12.50.
+                        // that is not a digit or '.' removed. Example: "TOTAL $12.50" gives 12.50. A
+                        // line with no number there is passed over.
                         int expectNumberStartIndex = receiptLines[i].ToLower().IndexOf("total") + 5;
-                        totalAmount = Convert.ToDouble(patternNumber.Replace(receiptLines[i].Substring(expectNumberStartIndex), ""));
+                        totalAmount = double.TryParse(patternNumber.Replace(receiptLines[i].Substring(expectNumberStartIndex), ""), out double lineTotal) ? lineTotal : -1;
                     }
                 }
             }
