@@ -73,7 +73,7 @@ namespace Retailer.Helpers.Parsers
                         !receiptLines[i].ToLower().Contains("gst"))
                     {
                         string[] receiptLineWords = receiptLines[i].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                        rawReceiptInfo.TotalAmount = Convert.ToDouble(receiptLineWords[receiptLineWords.Length - 1]);
+                        rawReceiptInfo.TotalAmount = double.TryParse(receiptLineWords[receiptLineWords.Length - 1], out double total) ? total : -1;
                         Console.WriteLine("TotalAmount grabed: " + rawReceiptInfo.TotalAmount.ToString());
                     }
                 }

@@ -55,7 +55,7 @@ namespace Retailer.Helpers.Parsers
                             subIndex = endBracket;
                         }
 
-                        GST = Convert.ToDouble(gstRule2.Replace(gstLines[i].Substring(subIndex), ""));
+                        GST = double.TryParse(gstRule2.Replace(gstLines[i].Substring(subIndex), ""), out double lineGST) ? lineGST : -1;
                     }
                 }
 

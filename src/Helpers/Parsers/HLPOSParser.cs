@@ -46,7 +46,7 @@ namespace Retailer.Helpers.Parsers
                 List<Item> items = new List<Item>();
                 receiptData = receiptData.Replace("\r\n", "\n");
                 bool table = receiptData.Contains("TABLE ACCOUNT");
-                receiptData = receiptData.Substring(receiptData.IndexOf(DateTime.Now.Year.ToString() + " at"));
+                receiptData = receiptData.Substring(receiptData.IndexOf(rawReceiptInfo.PurchaseDateTime.Year.ToString() + " at"));
                 receiptData = receiptData.Substring(receiptData.IndexOf("\n") + 1);
                 if (table)
                 {

@@ -66,7 +66,7 @@ namespace Retailer.Helpers.Parsers
                     {
                         // Skips the five letters of "Total" and converts the rest.
                         string totalAmountString = receiptLines[i].Substring(5);
-                        receiptInfo.TotalAmount = Convert.ToDouble(totalAmountString);
+                        receiptInfo.TotalAmount = double.TryParse(totalAmountString, out double total) ? total : -1;
 
                         Console.WriteLine("TotalAmount grabed: " + receiptInfo.TotalAmount.ToString());
                     }

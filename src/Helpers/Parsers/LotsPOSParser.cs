@@ -84,7 +84,7 @@ namespace Retailer.Helpers.Parsers
                 receiptUpdated += "\r\n" + lines[i];
                 if (lines[i].Contains("Served by"))
                 {
-                    i = (lines[i + 1].StartsWith("____") ? i : i + 1);
+                    i = (i + 1 == lines.Length || lines[i + 1].StartsWith("____") ? i : i + 1);
                 }
             }
             return receiptUpdated;

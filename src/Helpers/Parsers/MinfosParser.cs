@@ -56,7 +56,7 @@ namespace Retailer.Helpers.Parsers
 
                         // Parser correct (8/3/2021): revert the names to single #
                         var nameLen = currentItem.Name.Length;
-                        if (currentItem.Name[nameLen - 2] == '#' && currentItem.Name[nameLen - 1] == '#')
+                        if (nameLen > 1 && currentItem.Name[nameLen - 2] == '#' && currentItem.Name[nameLen - 1] == '#')
                             currentItem.Name = currentItem.Name.Substring(0, nameLen - 2).Trim();
 
                         ParserHelper.AddToItems(currentItem, ref items);

@@ -74,9 +74,9 @@ namespace Retailer.Helpers.Parsers
                         !receiptLines[i].ToLower().Contains("gst"))
                     {
                         string[] receiptLineWords = receiptLines[i].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                        // The last word on the line is taken as the amount; a non-numeric last
-                        // word throws and ends the whole first scan.
-                        rawReceiptInfo.TotalAmount = Convert.ToDouble(receiptLineWords[receiptLineWords.Length - 1]);
+                        // The last word on the line is taken as the amount; a line whose last word
+                        // is not a number is passed over.
+                        rawReceiptInfo.TotalAmount = double.TryParse(receiptLineWords[receiptLineWords.Length - 1], out double total) ? total : -1;
                         Console.WriteLine("TotalAmount grabed: " + rawReceiptInfo.TotalAmount.ToString());
                     }
                 }

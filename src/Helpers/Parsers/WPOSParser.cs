@@ -52,7 +52,7 @@ namespace Retailer.Helpers.Parsers
                     // A block qualifies when its first line contains "x" and a dot appears on its
                     // second or third line. If no block qualifies, a missing separator throws into
                     // the catch.
-                    if (items[0].ToLower().Contains("x") && items[1].Contains("."))
+                    if (items.Length > 1 && items[0].ToLower().Contains("x") && items[1].Contains("."))
                     {
                         succeed = true;
                     }
@@ -72,7 +72,7 @@ namespace Retailer.Helpers.Parsers
                         }
 
                         // get items
-                        for (int i = 0; i < items.Length; i = i + 2)
+                        for (int i = 0; i < items.Length - 1; i = i + 2)
                         {
                             Item item = new Item();
 
@@ -125,7 +125,7 @@ namespace Retailer.Helpers.Parsers
                                 item.Name = item.Name + nameElements[j] + " ";
                             }
 
-                            item.Name = item.Name.Remove(item.Name.Length - 1);
+                            item.Name = item.Name.TrimEnd(' ');
 
                             ParserHelper.AddToItems(item, ref itemList);
                         }
