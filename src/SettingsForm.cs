@@ -106,7 +106,7 @@ namespace Retailer
                 // failure are shown by the catches below.
                 catch (AggregateException ex) when (!(ex.InnerException is HttpRequestException))
                 {
-                    if (Settings.CurrentSettings.username != "" && Settings.CurrentSettings.password != "")
+                    if (!String.IsNullOrEmpty(Settings.CurrentSettings.username) && !String.IsNullOrEmpty(Settings.CurrentSettings.password))
                     {
                         if (Settings.CurrentSettings.username == UserNameBox.Text && Settings.CurrentSettings.password != PasswordBox.Text)
                         {

@@ -153,6 +153,40 @@ namespace Retailer.Tests
         }
 
         [Fact]
+        public void RefusedFirstSignInIsTold()
+        {
+            File.Delete(Settings.appDirectory + "\\config.xml");
+            ConnectionInfo.NetworkConnected = true;
+            string told = null;
+            var user = new Thread(() =>
+            {
+                for (int i = 0; i < 100 && told == null; i++, Thread.Sleep(100))
+                {
+                    Form box = Application.OpenForms.OfType<Form>().FirstOrDefault(f => !(f is SettingsForm));
+                    if (box != null) { told = box.Text; box.Invoke(new Action(box.Close)); }
+                }
+            });
+            user.Start();
+            try
+            {
+                using (var settings = new SettingsForm())
+                {
+                    settings.Show();
+                    settings.Controls["UserNameBox"].Text = "shop1";
+                    settings.Controls["PasswordBox"].Text = "wrong";
+                    ((Button)settings.Controls["SaveButton"]).PerformClick();
+                    Assert.Equal("Disconnect", settings.Controls["ConnectionLbl"].Text);
+                }
+            }
+            finally
+            {
+                ConnectionInfo.NetworkConnected = false;
+                Assert.True(user.Join(15000));
+            }
+            Assert.Equal("Disabled account", told);
+        }
+
+        [Fact]
         public void AuthenticationStaysOpenUntilTheSignInIsAccepted()
         {
             using (var auth = new AuthanticationForm())
