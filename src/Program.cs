@@ -298,8 +298,8 @@ namespace Retailer
         }
         private static void Virtual_Pyramid_Click(object sender, EventArgs e)
         {
-            Retailer.UI.VirtualPyramidForm _ReceiptViewer = new Retailer.UI.VirtualPyramidForm();
-            _ReceiptViewer.ShowDialog();
+            Retailer.UI.VirtualPyramidForm _VirtualPyramid = new Retailer.UI.VirtualPyramidForm();
+            _VirtualPyramid.ShowDialog();
         }
         private static void OnRestart(object sender, EventArgs e)
         {
@@ -310,7 +310,6 @@ namespace Retailer
             {
                 try
                 {
-                    Assembly entryAssembly = Assembly.GetEntryAssembly();
                     Process.Start(Path.Combine(Directory.GetCurrentDirectory(), "solreMex.exe"));
                     trayIcon.Visible = false;
                     Environment.Exit(0);
@@ -477,16 +476,10 @@ namespace Retailer
         /// </summary>
         internal static void ProcessReceipt(Socket ClientSocket)
         {
-            int total = 0;
             bool isEmptyData = false; // used to record if time out until now since last packet received.
             try
             {
                 byte[] buffer = new byte[1000000]; // buffer to read network data
-                int n = 0;
-
-                // Mark time to calculate disconnection
-                Stopwatch stopWatch = new Stopwatch();
-                stopWatch.Start();
 
                 //Acknowledge the connection
                 ClientSocket.Send(new byte[] { 0x06 });
@@ -500,8 +493,6 @@ namespace Retailer
                     while (ClientSocket.IsConnected() && isRunning == true)
                     {
 
-                        n++;
-
                         int numBytes = ClientSocket.Receive(buffer);
 
                         if (isEmptyData)
@@ -511,7 +502,6 @@ namespace Retailer
                         // Write the buffer to local file
                         fs.Write(buffer, 0, numBytes);
 
-                        total += numBytes;
                         if (numBytes == showWindow.Length)
                         {
                             String input = Encoding.ASCII.GetString(buffer, 0, numBytes);
@@ -526,7 +516,6 @@ namespace Retailer
                         }
                     }
                 }
-                stopWatch.Stop();
                 ClientSocket.Close();
                 ClientSocket = null;
 
@@ -546,7 +535,7 @@ namespace Retailer
             }
         }
 
-        public static void ReceiptHandler(String hexFileName)
+        public static void ReceiptHandler(String receiptFileName)
         {
             
             if (!ConnectionInfo.NetworkConnected)
@@ -554,12 +543,12 @@ namespace Retailer
                 return;
             }
             
-            var rawHex = File.ReadAllText(hexFileName);
+            var receiptData = File.ReadAllText(receiptFileName);
             Settings.LoadSettings();
             bool hasNoUsername = false;
-            Retailer.Models.Receipt receipt = ReceiptParser.Parse(rawHex, Settings.CurrentSettings.username, ref hasNoUsername);
-            ReceiptFilter.HandleCashDrawer(rawHex);
-            bool tillSummary = ReceiptFilter.HandleTillSummary(rawHex);
+            Retailer.Models.Receipt receipt = ReceiptParser.Parse(receiptData, Settings.CurrentSettings.username, ref hasNoUsername);
+            ReceiptFilter.HandleCashDrawer(receiptData);
+            bool tillSummary = ReceiptFilter.HandleTillSummary(receiptData);
 
             if (hasNoUsername)
             {
@@ -574,7 +563,7 @@ namespace Retailer
             {
                 return;
             }
-            if (!ReceiptFilter.IsValidReprintReceipt(Settings.CurrentSettings.AutoMute, rawHex, noActionTime, receipt))
+            if (!ReceiptFilter.IsValidReprintReceipt(Settings.CurrentSettings.AutoMute, receiptData, noActionTime, receipt))
             {
                 lastReceivedPDT = receipt.purchaseDateTime;
                 return;
@@ -695,13 +684,13 @@ namespace Retailer
                 }
                 if (isRejected)
                 {
-                    PhysicalPrinterHelper.SendFileToPrinter(Settings.CurrentSettings.ReceiptPrinter, hexFileName);
+                    PhysicalPrinterHelper.SendFileToPrinter(Settings.CurrentSettings.ReceiptPrinter, receiptFileName);
                 }
                 else if (count >= 3)
                 {
                     if (Settings.CurrentSettings.UseReceiptPrinter)
                     {
-                        PhysicalPrinterHelper.SendFileToPrinter(Settings.CurrentSettings.ReceiptPrinter, hexFileName);
+                        PhysicalPrinterHelper.SendFileToPrinter(Settings.CurrentSettings.ReceiptPrinter, receiptFileName);
                     }
                 }            
             });
@@ -709,7 +698,7 @@ namespace Retailer
 
         private static void DeviceMonitor()
         {
-            Task.Factory.StartNew((Action)(() =>
+            Task.Factory.StartNew(() =>
             {
                 bool previousStatus = false;
                 while (true)
@@ -744,7 +733,7 @@ namespace Retailer
                     }
                     previousStatus = ConnectionInfo.IsPyramidConnected();
                 }
-            }));
+            });
         }
 
         public static bool CheckScannerConnected()
@@ -795,19 +784,19 @@ namespace Retailer
         {
             System.Timers.Timer aTimer = new System.Timers.Timer();
             aTimer.Interval = 1200000; // 1000*1200 Seconds
-            aTimer.Elapsed += timerElapsed;
+            aTimer.Elapsed += refresherElapsed;
             aTimer.AutoReset = true;
             aTimer.Start();
         }
 
-        internal static void timerElapsed(object sender, ElapsedEventArgs e)
+        internal static void refresherElapsed(object sender, ElapsedEventArgs e)
         {
             try
             {
                 DateTime curTime = DateTime.Today.AddHours(5);
                 Settings.LoadSettings();
                 DateTime lastTime = Settings.CurrentSettings.lastRefreshTime;
-                DateTime lastSettingTime = lastTime != new DateTime(1,1,1)? Settings.CurrentSettings.lastRefreshTime : new DateTime(1970, 1, 1);
+                DateTime lastSettingTime = lastTime != DateTime.MinValue ? Settings.CurrentSettings.lastRefreshTime : new DateTime(1970, 1, 1);
                 if (DateTime.Now < curTime)
                 {
                     if ((DateTime.Now - lastSettingTime).TotalHours > 12)
