@@ -29,8 +29,8 @@ namespace Retailer
             {
                 // 20 is the length of the marker, so ".../solremex-Setup-x86-R1.4.2.msi" gives
                 // "1.4.2.msi", and the next line cuts it to "1.4.2".
-                var ns = downloadURL.Substring(downloadURL.IndexOf("solremex-Setup-x86-R") + 20);
-                var serverVersion = ns.Remove(ns.IndexOf(".msi"));
+                var versionPart = downloadURL.Substring(downloadURL.IndexOf("solremex-Setup-x86-R") + 20);
+                var serverVersion = versionPart.Remove(versionPart.IndexOf(".msi"));
                 var dialogResult = DialogResult.None;
                 if (new Version(serverVersion).CompareTo(new Version(localVersion)) > 0)
                 {

@@ -13,9 +13,7 @@ namespace Retailer
         /// </summary>
         public static bool IsConnected()
         {
-            int test = 0;
-            bool test1 = InternetGetConnectedState(out test, 0);
-            return test1;
+            return InternetGetConnectedState(out _, 0);
         }
     }
 }

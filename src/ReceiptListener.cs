@@ -21,13 +21,13 @@ namespace Retailer
                 watcher.Filter = "*.*";
                 // Only renames are handled, so a receipt counts once its writer renames it into
                 // place, not while it is still being written.
-                watcher.Renamed += new RenamedEventHandler(OnCreated);
+                watcher.Renamed += new RenamedEventHandler(OnRenamed);
                 watcher.EnableRaisingEvents = true;
                 while (Program.isXMLRunning) ; //make sure wacther won't close
             }
         }
 
-        private static void OnCreated(object source, FileSystemEventArgs e)
+        private static void OnRenamed(object source, FileSystemEventArgs e)
         {
             try
             {

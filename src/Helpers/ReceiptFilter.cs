@@ -156,20 +156,16 @@ namespace Retailer.Helpers
                 return true;
             }
         }
+        /// <summary>
+        /// A failure reaches the caller, so that no file that was not written whole is sent.
+        /// </summary>
         public static void WriteToFile(string text, string filePath, Encoding encoding = null)
         {
-            try
+            Directory.CreateDirectory(Path.GetDirectoryName(filePath));
+            byte[] encodedReceipt = (encoding ?? Encoding.UTF8).GetBytes(text);
+            using (FileStream fs = new FileStream(filePath, FileMode.Create, FileAccess.Write))
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(filePath));
-                byte[] encodedReceipt = (encoding ?? Encoding.UTF8).GetBytes(text);
-                using (FileStream fs = new FileStream(filePath, FileMode.Create, FileAccess.Write))
-                {
-                    fs.Write(encodedReceipt, 0, encodedReceipt.Length);
-                }
-            }
-            catch (Exception)
-            {
-                throw; // the callers send no file that was not written whole
+                fs.Write(encodedReceipt, 0, encodedReceipt.Length);
             }
         }
     }
