@@ -45,16 +45,16 @@ namespace Retailer.Helpers.Parsers
                     // current line, and on the first pass that is line 0 itself.
                     if (receiptInfo.PurchaseDateTime == DateTime.MinValue)
                     {
-                        int i_Index = -1;
+                        int dateTimeEnd = -1;
                         if (receiptLines[0].IndexOf("AM") != -1)
                         {
-                            i_Index = (receiptLines[0].IndexOf("AM") + 2);
+                            dateTimeEnd = (receiptLines[0].IndexOf("AM") + 2);
                         }
                         else
 
-                            i_Index = (receiptLines[0].IndexOf("PM") + 2);
+                            dateTimeEnd = (receiptLines[0].IndexOf("PM") + 2);
 
-                        string dateTimeString = receiptLines[i].Substring(0, i_Index);
+                        string dateTimeString = receiptLines[i].Substring(0, dateTimeEnd);
                         Console.WriteLine("dateTimeString on last line： " + dateTimeString);
                         receiptInfo.PurchaseDateTime = DateTime.Parse(dateTimeString);
                         Console.WriteLine("PurchaseDateTime grabed: " + receiptInfo.PurchaseDateTime.ToString());

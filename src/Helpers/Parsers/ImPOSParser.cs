@@ -44,7 +44,7 @@ namespace Retailer.Helpers.Parsers
 
             try
             {
-                List<Item> itemsWithDuplicates = new List<Item>();
+                List<Item> items = new List<Item>();
 
                 receiptData = receiptData.Replace("\r\n", "\n");
                 receiptData = receiptData.Substring(receiptData.IndexOf("--------------"));
@@ -88,9 +88,9 @@ namespace Retailer.Helpers.Parsers
                     // A line with only two tokens leaves Name empty, and this Remove then throws.
                     item.Name = item.Name.Remove(item.Name.Length - 1);
 
-                    ParserHelper.AddToItems(item, ref itemsWithDuplicates);
+                    ParserHelper.AddToItems(item, ref items);
                 }
-                result.Items = JsonConvert.SerializeObject(itemsWithDuplicates);
+                result.Items = JsonConvert.SerializeObject(items);
             }
             catch (Exception)
             {

@@ -18,7 +18,7 @@ namespace Retailer.Helpers.Parsers
             RawReceiptInfo result = new RawReceiptInfo();
             try
             {
-                List<Item> itemsWithDuplicates = new List<Item>();
+                List<Item> items = new List<Item>();
                 
                 // CRLF is handled before lone CR. Otherwise every CRLF would turn into two
                 // newlines.
@@ -72,12 +72,12 @@ namespace Retailer.Helpers.Parsers
                         double quantity = Convert.ToDouble(item.Count);
                         item.Price = String.Format("{0:F}", Convert.ToDouble(itemMatch.Groups["price"].Value) / quantity);
                         item.Name = itemMatch.Groups["itemName"].Value.Trim();
-                        ParserHelper.AddToItems(item, ref itemsWithDuplicates);
+                        ParserHelper.AddToItems(item, ref items);
                     }
                 }
 
                 
-                result.Items = JsonConvert.SerializeObject(itemsWithDuplicates);
+                result.Items = JsonConvert.SerializeObject(items);
 
             }
             catch (Exception)

@@ -26,7 +26,7 @@ namespace Retailer.Helpers.Parsers
 
             try
             {
-                List<Item> itemsWithDuplicates = new List<Item>();
+                List<Item> items = new List<Item>();
 
                 receiptData = receiptData.Replace("\r\n", "\n");
                 Regex specialCharsRegex = new Regex("[^0-9a-zA-Z :.#%-/]");
@@ -63,9 +63,9 @@ namespace Retailer.Helpers.Parsers
                     }
                     item.Name = item.Name.Remove(item.Name.Length - 1);
 
-                    ParserHelper.AddToItems(item, ref itemsWithDuplicates);
+                    ParserHelper.AddToItems(item, ref items);
                 }
-                result.Items = JsonConvert.SerializeObject(itemsWithDuplicates);
+                result.Items = JsonConvert.SerializeObject(items);
             }
             catch (Exception)
             {

@@ -40,7 +40,7 @@ namespace Retailer.Helpers.Parsers
 
             try
             {
-                List<Item> itemsWithDuplicates = new List<Item>();
+                List<Item> items = new List<Item>();
                 receiptData = receiptData.Replace("\r\n", "\n");
                 Regex nonNumbersRegex = new Regex("[^-0-9.]");
 
@@ -105,10 +105,10 @@ namespace Retailer.Helpers.Parsers
                     // A line that matches neither pattern, such as a note, adds no item.
                     else { continue; }
 
-                    ParserHelper.AddToItems(addingItem, ref itemsWithDuplicates);
+                    ParserHelper.AddToItems(addingItem, ref items);
 
                 }
-                result.Items = JsonConvert.SerializeObject(itemsWithDuplicates);
+                result.Items = JsonConvert.SerializeObject(items);
             }
             catch (Exception)
             {

@@ -25,7 +25,7 @@ namespace Retailer.Helpers.Parsers
             try
             {
                 DateTime purchaseDateTime = DateTime.MinValue;
-                List<Item> itemsWithDuplicates = new List<Item>();
+                List<Item> items = new List<Item>();
                 Regex pdtNumber = new Regex(@"Sale\s+(?<day>(0?[1-9]|[12][0-9]|3[01]))-(?<month>([a-zA-Z]{3}))-(?<year>[0-9]{4})\s+@\s+(?<hour>(0?[0-9]|1[0-9]|2[0-3])):(?<minute>(0?[0-9]|[1-5][0-9])) (?<tt>(p|a)m)");
                 if (pdtNumber.IsMatch(receiptData))
                 {
@@ -103,10 +103,10 @@ namespace Retailer.Helpers.Parsers
                             break;
                         }
                     }
-                    ParserHelper.AddToItems(addingItem, ref itemsWithDuplicates);
+                    ParserHelper.AddToItems(addingItem, ref items);
                 }
 
-                result.Items = JsonConvert.SerializeObject(itemsWithDuplicates);
+                result.Items = JsonConvert.SerializeObject(items);
             }
             catch (Exception)
             {

@@ -19,7 +19,7 @@ namespace Retailer.Helpers.Parsers
 
             try
             {
-                List<Item> itemsWithDuplicates = new List<Item>();
+                List<Item> items = new List<Item>();
 
                 receiptData = receiptData.Replace("\r\n", "\n");
                 Regex specialCharsRegex = new Regex("[^0-9a-zA-Z :.#%-/]");
@@ -89,11 +89,11 @@ namespace Retailer.Helpers.Parsers
                         else break;
 
                     }
-                    ParserHelper.AddToItems(item, ref itemsWithDuplicates);
+                    ParserHelper.AddToItems(item, ref items);
 
                 }
 
-                result.Items = JsonConvert.SerializeObject(itemsWithDuplicates);
+                result.Items = JsonConvert.SerializeObject(items);
             }
             catch (Exception)
             {
